@@ -1,0 +1,9 @@
+using System;
+
+
+namespace WellaVia.Console
+{
+    #region CoverClickedEventHandler
+    public delegate void CoverClickedEventHandler(Object sender, CoverClickedEventArgs e);
+    #endregion
+}

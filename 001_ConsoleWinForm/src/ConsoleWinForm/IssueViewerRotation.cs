@@ -1,0 +1,13 @@
+using System;
+
+namespace WellaVia.Console
+{
+    #region IssueViewerRotation
+    public enum IssueViewerRotation
+    {
+        Rotation0,
+        Rotation90,
+        Rotation270
+    }
+    #endregion
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace WellaVia.Console
+{
+    #region MessageFormIcon
+    public enum MessageFormIcon
+    {
+        Error,
+        Info,
+        Question,
+        Warning
+    }
+    #endregion
+}
