@@ -35,7 +35,7 @@ namespace WellaVia.Updater
 		{
 			get
 			{
-				return "Fabrikam";
+				return "Elvivia";
 			}
 		}
 
@@ -43,7 +43,7 @@ namespace WellaVia.Updater
 		{
 			get
 			{
-				return "Fabrikam";
+				return "Elvivia";
 			}
 		}
 
