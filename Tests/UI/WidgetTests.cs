@@ -130,19 +130,20 @@ namespace WellaVia.Tests.UI
 			using (TestMasterControl control = new TestMasterControl())
 			{
 				control.Size = new Size(200, 100);
-				BitmapButtonWidget button = Button(Color.Green, new Point(10, 10));
+				BitmapButtonWidget button = Button(Color.Green, new Point(100, 50));
 				control.Widgets.Add(button);
 
-				Assert.Equal(Color.Green.ToArgb(), control.PaintedColorAt(15, 15).ToArgb());
-				control.Hover(15, 15);
-				Assert.Equal(Color.Yellow.ToArgb(), control.PaintedColorAt(15, 15).ToArgb());
+				Assert.Equal(Color.Green.ToArgb(), control.PaintedColorAt(105, 55).ToArgb());
+				Assert.Equal(0, control.PaintedColorAt(5, 5).A);
+				control.Hover(105, 55);
+				Assert.Equal(Color.Yellow.ToArgb(), control.PaintedColorAt(105, 55).ToArgb());
 				button.Latched = true;
-				Assert.Equal(Color.Red.ToArgb(), control.PaintedColorAt(15, 15).ToArgb());
-				control.Hover(150, 80);
-				Assert.Equal(Color.Red.ToArgb(), control.PaintedColorAt(15, 15).ToArgb());
+				Assert.Equal(Color.Red.ToArgb(), control.PaintedColorAt(105, 55).ToArgb());
+				control.Hover(10, 10);
+				Assert.Equal(Color.Red.ToArgb(), control.PaintedColorAt(105, 55).ToArgb());
 				button.Enabled = false;
 				button.DisabledBitmap = Filled(Color.Gray);
-				Assert.Equal(Color.Gray.ToArgb(), control.PaintedColorAt(15, 15).ToArgb());
+				Assert.Equal(Color.Gray.ToArgb(), control.PaintedColorAt(105, 55).ToArgb());
 			}
 		}
 	}

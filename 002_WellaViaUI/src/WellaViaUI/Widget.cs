@@ -1029,8 +1029,9 @@ namespace WellaVia.UI
 							// here, we need to use ClientRectangle, not bounds - I don't understand 
 							// why it requires this, but it seems to be for the animation effects.
 							Rectangle clientRect = widget.ClientRectangle;
-							GraphicsContainer container = 
-								e.Graphics.BeginContainer(bounds, clientRect, GraphicsUnit.Pixel);
+							// Mono's BeginContainer ignores its rectangles: move the origin to the widget.
+							GraphicsContainer container = e.Graphics.BeginContainer();
+							e.Graphics.TranslateTransform(bounds.X, bounds.Y);
 							e.Graphics.SetClip(clientRect);
 							e.Graphics.CompositingMode = CompositingMode.SourceOver;
 							e.Graphics.CompositingQuality = CompositingQuality.HighQuality;
