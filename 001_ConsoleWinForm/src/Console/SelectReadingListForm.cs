@@ -253,7 +253,7 @@ namespace WellaVia.Console
 
 			this.Widgets.Add(this.bitmapButtonWidgetOK);
 
-			this.titledContainerControlSources.AddColumnDescriptor(new ColumnDescriptor("ReadingLists", "Reading Lists", TextFormatFlags.VerticalCenter, 200));
+			this.titledContainerControlSources.AddColumnDescriptor(new ColumnDescriptor("ReadingLists", "Reading Lists", (int)TextFormatFlags.VerticalCenter, 200));
 			this.titledContainerControlSources.ChildControl = this.listBoxSources;
 
 			this.listBoxSources.Items.AddRange(this.sourcesEntryReadingListList.ToArray());

@@ -842,9 +842,14 @@ namespace WellaVia.Console
 			issueViewerControl.IssueViewerScale = IssueViewerScale.ScaleFitWidth;
 		}
 
+		private void toolStripMenuItemZoomFitFrame_Click(object sender, EventArgs e)
+		{
+			issueViewerControl.IssueViewerScale = IssueViewerScale.ScaleFitFrame;
+		}
+
 		private void bitmapButtonWidgetWeltalixLogo_Click(object sender, EventArgs e)
 		{
-			Process.Start("http://www.readerhome.example");
+			OpenWebAddress("http://www.readerhome.example");
 		}
 
         /// <summary>
@@ -956,6 +961,7 @@ namespace WellaVia.Console
 
 		private void issueViewerControl_OpenIssueFailed(object sender, EventArgs e)
 		{
+			CloseSplashScreen();
 			UpdateTitleBar();
 			browseSearchShelfControl.OpenIssueDescriptor = issueViewerControl.OpenIssueDescriptor;
 
@@ -965,12 +971,22 @@ namespace WellaVia.Console
 
 		private void issueViewerControl_OpenIssueSuccess(object sender, EventArgs e)
 		{
+			CloseSplashScreen();
 			UpdateTitleBar();
 			browseSearchShelfControl.OpenIssueDescriptor = issueViewerControl.OpenIssueDescriptor;
 
 			articleNavigatorWidget.IssueIsOpen = true;
 			articleNavigatorWidget.ArticleManager = articleManager;
 			issueViewerControl.Focus();
+		}
+
+		private void CloseSplashScreen()
+		{
+			if (splashScreenForm != null)
+			{
+				splashScreenForm.Close();
+				splashScreenForm = null;
+			}
 		}
 
 		private void issueViewerControl_IssueClosed(object sender, EventArgs e)
@@ -1063,7 +1079,16 @@ namespace WellaVia.Console
 
 		private void Action_Help()
 		{
-			Process.Start(string.Format("http://www.readerhome.example/{0}/support", RuntimeInformation.ProductName.ToLower()));
+			OpenWebAddress(string.Format("http://www.readerhome.example/{0}/support", RuntimeInformation.ProductName.ToLower()));
+		}
+
+		private static void OpenWebAddress(string address)
+		{
+			// Mono does not hand a web address to the desktop's opener itself: start the opener.
+			if (Environment.OSVersion.Platform == PlatformID.Unix)
+				Process.Start("xdg-open", "\"" + address + "\"");
+			else
+				Process.Start(address);
 		}
 
 		private void Action_Minimize()
@@ -2086,6 +2111,7 @@ namespace WellaVia.Console
             this.toolStripMenuItemZoomFitFrame.Name = "toolStripMenuItemZoomFitFrame";
             this.toolStripMenuItemZoomFitFrame.Size = new System.Drawing.Size(120, 22);
             this.toolStripMenuItemZoomFitFrame.Text = "Fit Frame";
+            this.toolStripMenuItemZoomFitFrame.Click += new System.EventHandler(this.toolStripMenuItemZoomFitFrame_Click);
             // 
             // backgroundWorkerCheckForUpdates
             // 

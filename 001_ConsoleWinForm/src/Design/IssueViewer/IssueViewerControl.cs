@@ -329,7 +329,7 @@ namespace WellaVia.Console {
 				pageList.Clear();
 
 				PageType pageType = issueManagerComponent.GetPageType(currentPageIndex);
-				if(issueViewerMode == IssueViewerMode.Booklet && pageType != PageType.SinglePage && pageType != PageType.Spread) {
+				if(issueViewerMode == IssueViewerMode.Booklet && pageType != PageType.CoverPage && pageType != PageType.Spread) {
 					if(pageType == PageType.RightPage) {
 						if(issueManagerComponent.GetPageType(currentPageIndex - 1) != PageType.Spread)
 							pageList.Add(new Page(issueManagerComponent, currentPageIndex - 1, issueViewerRotation, issueViewerScale));

@@ -7,12 +7,11 @@ using System.Collections.Generic;
 using WellaVia.UI;
 using WellaVia.Console.WeltalixDataSetTableAdapters;
 using System.Windows.Forms.VisualStyles;
-using System.Data.SQLite;
 
 using Lucene.Net.Documents;
 using Lucene.Net.Search;
 using Lucene.Net.Analysis.Standard;
-using Version = Lucene.Net.Util.Version;
+using Version = Lucene.Net.Util.LuceneVersion;
 
 namespace WellaVia.Console
 {

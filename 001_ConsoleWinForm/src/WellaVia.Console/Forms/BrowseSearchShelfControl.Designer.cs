@@ -1,9 +1,5 @@
-using WellaVia.Console.Databinding;
-using WellaVia.Console.DataStorage;
 using WellaVia.Console.Properties;
-using WellaVia.Console.Sorting;
 using WellaVia.Core;
-using WellaVia.Core.DataStorage.DataObjects;
 using WellaVia.UI;
 using System;
 using System.Collections.Generic;

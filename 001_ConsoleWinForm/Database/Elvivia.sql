@@ -1,0 +1,37 @@
+CREATE TABLE Issues (
+	IssueID INTEGER PRIMARY KEY,
+	IssueNumber TEXT NOT NULL,
+	IssueName TEXT NOT NULL,
+	CoverDate TEXT NOT NULL,
+	Year INTEGER NOT NULL,
+	NumberOfPages INTEGER NOT NULL,
+	PageMap TEXT NOT NULL
+);
+
+CREATE TABLE Articles (
+	ArticleID INTEGER PRIMARY KEY,
+	IssueID INTEGER NOT NULL,
+	Title TEXT,
+	Byline TEXT,
+	Pages TEXT,
+	Body TEXT,
+	Category0ID INTEGER,
+	Category1ID INTEGER,
+	Category2ID INTEGER
+);
+
+CREATE TABLE Authors (
+	AuthorID INTEGER PRIMARY KEY,
+	Author TEXT NOT NULL
+);
+
+CREATE TABLE ArticleAuthors (
+	ArticleID INTEGER NOT NULL,
+	AuthorID INTEGER NOT NULL,
+	PRIMARY KEY (ArticleID, AuthorID)
+);
+
+CREATE TABLE Categories (
+	CategoryID INTEGER PRIMARY KEY,
+	Category TEXT NOT NULL
+);

@@ -1,0 +1,10 @@
+CREATE TABLE ReadingLists (
+	ReadingListID INTEGER PRIMARY KEY,
+	Title TEXT NOT NULL
+);
+
+CREATE TABLE ReadingListEntries (
+	ReadingListEntryID INTEGER PRIMARY KEY,
+	ReadingListID INTEGER NOT NULL,
+	ArticleID INTEGER NOT NULL
+);
