@@ -27,11 +27,14 @@ namespace WellaVia.SampleContent
 {
 	public class Program
 	{
+		/// <summary>Page images are drawn at 100 dpi times SCALE.</summary>
+		private const int SCALE = 4;
+
 		#region Sample data
 
 		/// <summary>IssueID, IssueNumber, CoverDate ("yyyy-MM-dd", or two joined by "/"), PageMap, cover colour.</summary>
 		private static readonly string[][] ISSUES = new string[][] {
-			new string[] { "1", "101", "1957-01-04", "C1,1,2,3,4-5,6,7,8,9,10,C4", "#c0392b" },
+			new string[] { "1", "101", "1957-01-04", "C1,1,2,3-4,5,6,7,8,9,10,C4", "#c0392b" },
 			new string[] { "2", "102", "1957-01-11", "C1,1,2,3,4,5,6,7,8,C4", "#2e86c1" },
 			new string[] { "3", "130", "1957-07-26", "C1,1,2,3,4,5,6,7,8,9,10,C4", "#f1c40f" },
 			new string[] { "4", "154/155", "1958-01-03/1958-01-10", "C1,1,2,3,4,5,6,7,8,9,10,11,12,13,14,C4", "#27ae60" },
@@ -58,7 +61,7 @@ namespace WellaVia.SampleContent
 		private static readonly string[][] ARTICLES = new string[][] {
 			new string[] { "1001", "1", "The Last Midnight Train", "Margaret Ashby", "1,2",
 				"A conductor on the midnight train to Duluth finds a stranger's trumpet case under seat nine. He carries it through one long snowy night.", "1", "1" },
-			new string[] { "1002", "1", "Jazz After Dark", "Leonard Cole", "3,4-5",
+			new string[] { "1002", "1", "Jazz After Dark", "Leonard Cole", "3-4,5",
 				"A jazz pianist talks about late sets, smoky clubs and the trumpet player who never showed up.", "2,5", "2" },
 			new string[] { "1003", "1", "How to Survive a Dinner Party", "Paul Okafor", "6,7",
 				"A guide to small talk, cold soup and the host's accordion.", "3", "5" },
@@ -268,7 +271,7 @@ namespace WellaVia.SampleContent
 				bool cover = pageIndex == 0 || pageIndex == pageNames.Length - 1;
 
 				this.CreatePageImage(issue, pageNames[pageIndex], cover, imageFile);
-				Run("c44", "-dpi", "100", imageFile, pageFile);
+				Run("c44", "-dpi", (100 * SCALE).ToString(), imageFile, pageFile);
 				arguments.Add(pageFile);
 
 				if (pageIndex == 0)
@@ -288,30 +291,31 @@ namespace WellaVia.SampleContent
 
 		/// <summary>
 		/// Draws a page: "Elvivia", the issue number, the cover date on covers, the page name and the titles of the articles that
-		/// start on it; covers in the issue's colour, the other pages white; 850x1100 px (8.5x11 in at 100 dpi), a spread twice as wide.
+		/// start on it; covers in the issue's colour, the other pages white; 8.5x11 in at 400 dpi, the resolution the viewer's zoom
+		/// assumes (Page.RecalculatePageFrame), a spread twice as wide.
 		/// </summary>
 		private void CreatePageImage(string[] issue, string pageName, bool cover, string imageFile)
 		{
 			List<string> arguments = new List<string>();
 			int y = 300;
 
-			arguments.AddRange(new string[] { "-size", (pageName.Contains("-") ? "1700" : "850") + "x1100", "xc:" + (cover ? issue[4] : "white") });
+			arguments.AddRange(new string[] { "-size", String.Format("{0}x{1}", (pageName.Contains("-") ? 1700 : 850) * SCALE, 1100 * SCALE), "xc:" + (cover ? issue[4] : "white") });
 			arguments.AddRange(new string[] { "-font", "DejaVu-Sans-Bold", "-fill", "black", "-gravity", "center" });
-			arguments.AddRange(new string[] { "-pointsize", "150", "-annotate", "+0-330", "Elvivia" });
-			arguments.AddRange(new string[] { "-pointsize", "80", "-annotate", "+0-120", "Issue " + issue[1] });
+			arguments.AddRange(new string[] { "-pointsize", (150 * SCALE).ToString(), "-annotate", String.Format("+0-{0}", 330 * SCALE), "Elvivia" });
+			arguments.AddRange(new string[] { "-pointsize", (80 * SCALE).ToString(), "-annotate", String.Format("+0-{0}", 120 * SCALE), "Issue " + issue[1] });
 
 			if (cover)
 			{
-				arguments.AddRange(new string[] { "-pointsize", "46", "-annotate", "+0-10", issue[2] });
+				arguments.AddRange(new string[] { "-pointsize", (46 * SCALE).ToString(), "-annotate", String.Format("+0-{0}", 10 * SCALE), issue[2] });
 			}
 
-			arguments.AddRange(new string[] { "-pointsize", "110", "-annotate", "+0+130", "Page " + pageName });
+			arguments.AddRange(new string[] { "-pointsize", (110 * SCALE).ToString(), "-annotate", String.Format("+0+{0}", 130 * SCALE), "Page " + pageName });
 
 			foreach (string[] article in ARTICLES)
 			{
 				if (article[1] == issue[0] && article[4].Split(',')[0] == pageName)
 				{
-					arguments.AddRange(new string[] { "-pointsize", "36", "-annotate", "+0+" + y.ToString(), article[2] });
+					arguments.AddRange(new string[] { "-pointsize", (36 * SCALE).ToString(), "-annotate", "+0+" + (y * SCALE).ToString(), article[2] });
 					y += 50;
 				}
 			}

@@ -1185,6 +1185,7 @@ namespace WellaVia.Console
 			UpdateViewerModeUI();
 			UpdateRotateUI();
 			UpdateScaleUI();
+			UpdateWindowsControls();
 
             // Show the splash screen until we open the default issue, then close it.
 			splashScreenForm = new SplashScreenForm();

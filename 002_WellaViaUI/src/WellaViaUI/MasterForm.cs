@@ -67,6 +67,36 @@ namespace WellaVia.UI
 			}
 		}
 		/// <summary>
+		/// Gets or sets the window state. The borderless form maximizes itself to the working area of
+		/// its screen and restores its bounds (Mono does not report a window manager's maximized state).
+		/// </summary>
+		public new FormWindowState WindowState
+		{
+			get
+			{
+				if (base.WindowState == FormWindowState.Minimized)
+				{
+					return FormWindowState.Minimized;
+				}
+				return this.maximized ? FormWindowState.Maximized : FormWindowState.Normal;
+			}
+			set
+			{
+				if (value == FormWindowState.Maximized && !this.maximized)
+				{
+					this.maximized = true;
+					this.restoreBounds = Bounds;
+					Bounds = Screen.FromRectangle(Bounds).WorkingArea;
+				}
+				else if (value == FormWindowState.Normal && this.maximized)
+				{
+					this.maximized = false;
+					Bounds = this.restoreBounds;
+				}
+				base.WindowState = (value == FormWindowState.Minimized) ? FormWindowState.Minimized : FormWindowState.Normal;
+			}
+		}
+		/// <summary>
 		/// Gets the form itself, on which the widgets are drawn.
 		/// </summary>
 		public ScrollableControl ContainerControl
@@ -135,6 +165,7 @@ namespace WellaVia.UI
 		{
 			if (this.dragEdges != AnchorStyles.None || this.dragMove)
 			{
+				DragTo(Control.MousePosition);
 				this.dragEdges = AnchorStyles.None;
 				this.dragMove = false;
 				this.Capture = false;
@@ -248,6 +279,8 @@ namespace WellaVia.UI
 		private WidgetHost widgetHost;
 		private bool allowResize;
 		private bool disableMove;
+		private bool maximized;
+		private Rectangle restoreBounds;
 		private AnchorStyles dragEdges = AnchorStyles.None;
 		private bool dragMove;
 		private Point dragStartPoint;

@@ -336,7 +336,7 @@ namespace WellaVia.Console {
 						pageList.Add(new Page(issueManagerComponent, currentPageIndex, issueViewerRotation, issueViewerScale));
 					} else {
 						pageList.Add(new Page(issueManagerComponent, currentPageIndex, issueViewerRotation, issueViewerScale));
-						if(issueManagerComponent.GetPageType(currentPageIndex - 1) != PageType.Spread)
+						if(issueManagerComponent.GetPageType(currentPageIndex + 1) != PageType.Spread)
 							pageList.Add(new Page(issueManagerComponent, currentPageIndex + 1, issueViewerRotation, issueViewerScale));
 					}
 				} else 

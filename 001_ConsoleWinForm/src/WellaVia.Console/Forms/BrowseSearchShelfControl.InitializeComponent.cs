@@ -10,9 +10,25 @@ namespace WellaVia.Console {
 		/// </summary>
 		private void InitializeComponent() {
 			this.components = new System.ComponentModel.Container();
+			this.masterPanelBrowseByCoverTOC = new WellaVia.UI.MasterPanel();
+			this.splitContainerBrowseByCoverZoomed = new System.Windows.Forms.SplitContainer();
+			this.coverDisplayControlBrowseByCoverZoomedTOC = new WellaVia.Console.CoverDisplayControl();
+			this.titledContainerControlBrowseByCoverZoomedTOC = new WellaVia.Console.TitledContainerControl();
+			this.listBoxBrowseByCoverZoomedTOC = new System.Windows.Forms.ListBox();
+			this.articlesBindingSourceBrowseByCoverZoomedTOC = new System.Windows.Forms.BindingSource(this.components);
+			this.weltalixDataSetBrowseByCoverZoomed = new WellaVia.Console.WeltalixDataSet();
+			this.masterPanelTOC = new WellaVia.UI.MasterPanel();
+			this.splitContainerTOC = new System.Windows.Forms.SplitContainer();
+			this.coverDisplayControlTOC = new WellaVia.Console.CoverDisplayControl();
+			this.titledContainerControlTOC = new WellaVia.Console.TitledContainerControl();
+			this.listBoxTOC = new System.Windows.Forms.ListBox();
+			this.articlesBindingSourceTOC = new System.Windows.Forms.BindingSource(this.components);
+			this.weltalixDataSetTOC = new WellaVia.Console.WeltalixDataSet();
+			this.splitContainer1 = new System.Windows.Forms.SplitContainer();
 			this.titledContainerControlSources = new WellaVia.Console.TitledContainerControl();
 			this.listBoxSources = new System.Windows.Forms.ListBox();
 			this.masterPanelBrowseByCategory = new WellaVia.UI.MasterPanel();
+			this.splitContainerBrowseByCategory = new System.Windows.Forms.SplitContainer();
 			this.searchColumnControlAuthor = new WellaVia.Console.SearchColumnControl();
 			this.listBoxAuthor = new System.Windows.Forms.ListBox();
 			this.authorsBindingSource = new System.Windows.Forms.BindingSource(this.components);
@@ -34,18 +50,6 @@ namespace WellaVia.Console {
 			this.coversControl = new WellaVia.Console.CoversControl();
 			this.weltalixDataSetBrowseByCover = new WellaVia.Console.WeltalixDataSet();
 			this.contextMenuStripSelectYear = new System.Windows.Forms.ContextMenuStrip(this.components);
-			this.masterPanelBrowseByCoverTOC = new WellaVia.UI.MasterPanel();
-			this.coverDisplayControlBrowseByCoverZoomedTOC = new WellaVia.Console.CoverDisplayControl();
-			this.titledContainerControlBrowseByCoverZoomedTOC = new WellaVia.Console.TitledContainerControl();
-			this.listBoxBrowseByCoverZoomedTOC = new System.Windows.Forms.ListBox();
-			this.articlesBindingSourceBrowseByCoverZoomedTOC = new System.Windows.Forms.BindingSource(this.components);
-			this.weltalixDataSetBrowseByCoverZoomed = new WellaVia.Console.WeltalixDataSet();
-			this.masterPanelTOC = new WellaVia.UI.MasterPanel();
-			this.coverDisplayControlTOC = new WellaVia.Console.CoverDisplayControl();
-			this.titledContainerControlTOC = new WellaVia.Console.TitledContainerControl();
-			this.listBoxTOC = new System.Windows.Forms.ListBox();
-			this.articlesBindingSourceTOC = new System.Windows.Forms.BindingSource(this.components);
-			this.weltalixDataSetTOC = new WellaVia.Console.WeltalixDataSet();
 			this.masterPanelSearch = new WellaVia.UI.MasterPanel();
 			this.searchFieldControlBasic = new WellaVia.Console.SearchFieldControl();
 			this.labelAllWords = new System.Windows.Forms.Label();
@@ -77,7 +81,29 @@ namespace WellaVia.Console {
 			this.issuesTableAdapter = new WellaVia.Console.WeltalixDataSetTableAdapters.IssuesTableAdapter();
 			this.articlesTableAdapter = new WellaVia.Console.WeltalixDataSetTableAdapters.ArticlesTableAdapter();
 			this.readingListManagerComponent = new WellaVia.Console.ReadingListManagerComponent(this.components);
+			this.masterPanelBrowseByCoverTOC.SuspendLayout();
+			((System.ComponentModel.ISupportInitialize)(this.splitContainerBrowseByCoverZoomed)).BeginInit();
+			this.splitContainerBrowseByCoverZoomed.Panel1.SuspendLayout();
+			this.splitContainerBrowseByCoverZoomed.Panel2.SuspendLayout();
+			this.splitContainerBrowseByCoverZoomed.SuspendLayout();
+			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceBrowseByCoverZoomedTOC)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetBrowseByCoverZoomed)).BeginInit();
+			this.masterPanelTOC.SuspendLayout();
+			((System.ComponentModel.ISupportInitialize)(this.splitContainerTOC)).BeginInit();
+			this.splitContainerTOC.Panel1.SuspendLayout();
+			this.splitContainerTOC.Panel2.SuspendLayout();
+			this.splitContainerTOC.SuspendLayout();
+			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceTOC)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetTOC)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
+			this.splitContainer1.Panel1.SuspendLayout();
+			this.splitContainer1.Panel2.SuspendLayout();
+			this.splitContainer1.SuspendLayout();
 			this.masterPanelBrowseByCategory.SuspendLayout();
+			((System.ComponentModel.ISupportInitialize)(this.splitContainerBrowseByCategory)).BeginInit();
+			this.splitContainerBrowseByCategory.Panel1.SuspendLayout();
+			this.splitContainerBrowseByCategory.Panel2.SuspendLayout();
+			this.splitContainerBrowseByCategory.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.authorsBindingSource)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetBrowseByCategory)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.categoriesBindingSource)).BeginInit();
@@ -86,53 +112,219 @@ namespace WellaVia.Console {
 			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSource)).BeginInit();
 			this.masterPanelBrowseByCover.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetBrowseByCover)).BeginInit();
-			this.masterPanelBrowseByCoverTOC.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceBrowseByCoverZoomedTOC)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetBrowseByCoverZoomed)).BeginInit();
-			this.masterPanelTOC.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceTOC)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetTOC)).BeginInit();
 			this.masterPanelSearch.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetSearchResults)).BeginInit();
 			this.masterPanelSelectedArticle.SuspendLayout();
 			this.panelSelectArticle.SuspendLayout();
 			this.SuspendLayout();
 			// 
+			// masterPanelBrowseByCoverTOC
+			// 
+			this.masterPanelBrowseByCoverTOC.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(238)))), ((int)(((byte)(238)))), ((int)(((byte)(238)))));
+			this.masterPanelBrowseByCoverTOC.Controls.Add(this.splitContainerBrowseByCoverZoomed);
+			this.masterPanelBrowseByCoverTOC.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.masterPanelBrowseByCoverTOC.Location = new System.Drawing.Point(16, 56);
+			this.masterPanelBrowseByCoverTOC.Name = "masterPanelBrowseByCoverTOC";
+			this.masterPanelBrowseByCoverTOC.Size = new System.Drawing.Size(968, 467);
+			// 
+			// splitContainerBrowseByCoverZoomed
+			// 
+			this.splitContainerBrowseByCoverZoomed.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.splitContainerBrowseByCoverZoomed.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+			this.splitContainerBrowseByCoverZoomed.Location = new System.Drawing.Point(0, 0);
+			this.splitContainerBrowseByCoverZoomed.Name = "splitContainerBrowseByCoverZoomed";
+			// 
+			// splitContainerBrowseByCoverZoomed.Panel1
+			// 
+			this.splitContainerBrowseByCoverZoomed.Panel1.Controls.Add(this.coverDisplayControlBrowseByCoverZoomedTOC);
+			// 
+			// splitContainerBrowseByCoverZoomed.Panel2
+			// 
+			this.splitContainerBrowseByCoverZoomed.Panel2.Controls.Add(this.titledContainerControlBrowseByCoverZoomedTOC);
+			this.splitContainerBrowseByCoverZoomed.Size = new System.Drawing.Size(968, 467);
+			this.splitContainerBrowseByCoverZoomed.SplitterDistance = 330;
+			this.splitContainerBrowseByCoverZoomed.SplitterWidth = 6;
+			// 
+			// coverDisplayControlBrowseByCoverZoomedTOC
+			// 
+			this.coverDisplayControlBrowseByCoverZoomedTOC.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.coverDisplayControlBrowseByCoverZoomedTOC.Location = new System.Drawing.Point(0, 0);
+			this.coverDisplayControlBrowseByCoverZoomedTOC.Name = "coverDisplayControlBrowseByCoverZoomedTOC";
+			this.coverDisplayControlBrowseByCoverZoomedTOC.Size = new System.Drawing.Size(330, 467);
+			this.coverDisplayControlBrowseByCoverZoomedTOC.OpenIssue += new WellaVia.Console.OpenIssueEventHandler(this.coverDisplayControlBrowseByCoverZoomedTOC_OpenIssue);
+			// 
+			// titledContainerControlBrowseByCoverZoomedTOC
+			// 
+			this.titledContainerControlBrowseByCoverZoomedTOC.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.titledContainerControlBrowseByCoverZoomedTOC.Location = new System.Drawing.Point(0, 0);
+			this.titledContainerControlBrowseByCoverZoomedTOC.Name = "titledContainerControlBrowseByCoverZoomedTOC";
+			this.titledContainerControlBrowseByCoverZoomedTOC.Size = new System.Drawing.Size(632, 467);
+			// 
+			// listBoxBrowseByCoverZoomedTOC
+			// 
+			this.listBoxBrowseByCoverZoomedTOC.BackColor = System.Drawing.SystemColors.Window;
+			this.listBoxBrowseByCoverZoomedTOC.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+			this.listBoxBrowseByCoverZoomedTOC.DataSource = this.articlesBindingSourceBrowseByCoverZoomedTOC;
+			this.listBoxBrowseByCoverZoomedTOC.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
+			this.listBoxBrowseByCoverZoomedTOC.FormattingEnabled = true;
+			this.listBoxBrowseByCoverZoomedTOC.IntegralHeight = false;
+			this.listBoxBrowseByCoverZoomedTOC.Name = "listBoxBrowseByCoverZoomedTOC";
+			this.listBoxBrowseByCoverZoomedTOC.Click += new System.EventHandler(this.listBoxBrowseByCoverZoomedTOC_Click);
+			this.listBoxBrowseByCoverZoomedTOC.DoubleClick += new System.EventHandler(this.listBoxBrowseByCoverZoomedTOC_DoubleClick);
+			this.listBoxBrowseByCoverZoomedTOC.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBoxBrowseByCoverZoomedTOC_DrawItem);
+			this.listBoxBrowseByCoverZoomedTOC.MeasureItem += new System.Windows.Forms.MeasureItemEventHandler(this.listBoxBrowseByCoverZoomedTOC_MeasureItem);
+			this.listBoxBrowseByCoverZoomedTOC.SelectedIndexChanged += new System.EventHandler(this.listBoxBrowseByCoverZoomedTOC_SelectedIndexChanged);
+			// 
+			// articlesBindingSourceBrowseByCoverZoomedTOC
+			// 
+			this.articlesBindingSourceBrowseByCoverZoomedTOC.DataMember = "Articles";
+			this.articlesBindingSourceBrowseByCoverZoomedTOC.DataSource = this.weltalixDataSetBrowseByCoverZoomed;
+			// 
+			// weltalixDataSetBrowseByCoverZoomed
+			// 
+			this.weltalixDataSetBrowseByCoverZoomed.EnforceConstraints = false;
+			// 
+			// masterPanelTOC
+			// 
+			this.masterPanelTOC.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(238)))), ((int)(((byte)(238)))), ((int)(((byte)(238)))));
+			this.masterPanelTOC.Controls.Add(this.splitContainerTOC);
+			this.masterPanelTOC.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.masterPanelTOC.Location = new System.Drawing.Point(16, 56);
+			this.masterPanelTOC.Name = "masterPanelTOC";
+			this.masterPanelTOC.Size = new System.Drawing.Size(968, 467);
+			// 
+			// splitContainerTOC
+			// 
+			this.splitContainerTOC.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.splitContainerTOC.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+			this.splitContainerTOC.Location = new System.Drawing.Point(0, 0);
+			this.splitContainerTOC.Name = "splitContainerTOC";
+			// 
+			// splitContainerTOC.Panel1
+			// 
+			this.splitContainerTOC.Panel1.Controls.Add(this.coverDisplayControlTOC);
+			// 
+			// splitContainerTOC.Panel2
+			// 
+			this.splitContainerTOC.Panel2.Controls.Add(this.titledContainerControlTOC);
+			this.splitContainerTOC.Size = new System.Drawing.Size(968, 467);
+			this.splitContainerTOC.SplitterDistance = 330;
+			this.splitContainerTOC.SplitterWidth = 6;
+			// 
+			// coverDisplayControlTOC
+			// 
+			this.coverDisplayControlTOC.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.coverDisplayControlTOC.Location = new System.Drawing.Point(0, 0);
+			this.coverDisplayControlTOC.Name = "coverDisplayControlTOC";
+			this.coverDisplayControlTOC.Size = new System.Drawing.Size(330, 467);
+			// 
+			// titledContainerControlTOC
+			// 
+			this.titledContainerControlTOC.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.titledContainerControlTOC.Location = new System.Drawing.Point(0, 0);
+			this.titledContainerControlTOC.Name = "titledContainerControlTOC";
+			this.titledContainerControlTOC.Size = new System.Drawing.Size(632, 467);
+			// 
+			// listBoxTOC
+			// 
+			this.listBoxTOC.BackColor = System.Drawing.SystemColors.Window;
+			this.listBoxTOC.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+			this.listBoxTOC.DataSource = this.articlesBindingSourceTOC;
+			this.listBoxTOC.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
+			this.listBoxTOC.FormattingEnabled = true;
+			this.listBoxTOC.IntegralHeight = false;
+			this.listBoxTOC.Name = "listBoxTOC";
+			this.listBoxTOC.Click += new System.EventHandler(this.listBoxTOC_Click);
+			this.listBoxTOC.DoubleClick += new System.EventHandler(this.listBoxTOC_DoubleClick);
+			this.listBoxTOC.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBoxTOC_DrawItem);
+			this.listBoxTOC.MeasureItem += new System.Windows.Forms.MeasureItemEventHandler(this.listBoxTOC_MeasureItem);
+			this.listBoxTOC.SelectedIndexChanged += new System.EventHandler(this.listBoxTOC_SelectedIndexChanged);
+			// 
+			// articlesBindingSourceTOC
+			// 
+			this.articlesBindingSourceTOC.DataMember = "Articles";
+			this.articlesBindingSourceTOC.DataSource = this.weltalixDataSetTOC;
+			// 
+			// weltalixDataSetTOC
+			// 
+			this.weltalixDataSetTOC.EnforceConstraints = false;
+			// 
+			// splitContainer1
+			// 
+			this.splitContainer1.BackColor = System.Drawing.Color.Transparent;
+			this.splitContainer1.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.splitContainer1.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+			this.splitContainer1.IsSplitterFixed = true;
+			this.splitContainer1.Location = new System.Drawing.Point(16, 56);
+			this.splitContainer1.Name = "splitContainer1";
+			// 
+			// splitContainer1.Panel1
+			// 
+			this.splitContainer1.Panel1.Controls.Add(this.titledContainerControlSources);
+			// 
+			// splitContainer1.Panel2
+			// 
+			this.splitContainer1.Panel2.Controls.Add(this.masterPanelBrowseByCategory);
+			this.splitContainer1.Panel2.Controls.Add(this.masterPanelBrowseByCover);
+			this.splitContainer1.Panel2.Controls.Add(this.masterPanelSearch);
+			this.splitContainer1.Size = new System.Drawing.Size(968, 467);
+			this.splitContainer1.SplitterDistance = 267;
+			this.splitContainer1.SplitterWidth = 22;
+			// 
 			// titledContainerControlSources
 			// 
-			this.titledContainerControlSources.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left)));
-			this.titledContainerControlSources.Location = new System.Drawing.Point(16, 28);
+			this.titledContainerControlSources.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.titledContainerControlSources.Location = new System.Drawing.Point(0, 0);
 			this.titledContainerControlSources.Name = "titledContainerControlSources";
-			this.titledContainerControlSources.Size = new System.Drawing.Size(267, 523);
+			this.titledContainerControlSources.Size = new System.Drawing.Size(267, 467);
 			// 
 			// listBoxSources
 			// 
 			this.listBoxSources.BackColor = System.Drawing.SystemColors.Window;
 			this.listBoxSources.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.listBoxSources.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
+			this.listBoxSources.FormattingEnabled = true;
 			this.listBoxSources.IntegralHeight = false;
 			this.listBoxSources.Name = "listBoxSources";
 			this.listBoxSources.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBoxSources_DrawItem);
+			this.listBoxSources.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listBoxSources_KeyDown);
 			this.listBoxSources.MeasureItem += new System.Windows.Forms.MeasureItemEventHandler(this.listBoxSources_MeasureItem);
 			this.listBoxSources.SelectedIndexChanged += new System.EventHandler(this.listBoxSources_SelectedIndexChanged);
-			this.listBoxSources.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listBoxSources_KeyDown);
 			// 
 			// masterPanelBrowseByCategory
 			// 
-			this.masterPanelBrowseByCategory.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.masterPanelBrowseByCategory.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(238)))), ((int)(((byte)(238)))), ((int)(((byte)(238)))));
-			this.masterPanelBrowseByCategory.Controls.Add(this.searchColumnControlAuthor);
-			this.masterPanelBrowseByCategory.Controls.Add(this.searchColumnControlCategory);
-			this.masterPanelBrowseByCategory.Controls.Add(this.searchColumnControlYear);
-			this.masterPanelBrowseByCategory.Controls.Add(this.searchColumnControlIssue);
-			this.masterPanelBrowseByCategory.Controls.Add(this.titledContainerControlBrowseByCategoryArticles);
-			this.masterPanelBrowseByCategory.Location = new System.Drawing.Point(305, 56);
+			this.masterPanelBrowseByCategory.Controls.Add(this.splitContainerBrowseByCategory);
+			this.masterPanelBrowseByCategory.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.masterPanelBrowseByCategory.Location = new System.Drawing.Point(0, 0);
 			this.masterPanelBrowseByCategory.Name = "masterPanelBrowseByCategory";
 			this.masterPanelBrowseByCategory.Size = new System.Drawing.Size(679, 467);
 			// 
+			// splitContainerBrowseByCategory
+			// 
+			this.splitContainerBrowseByCategory.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.splitContainerBrowseByCategory.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+			this.splitContainerBrowseByCategory.Location = new System.Drawing.Point(0, 0);
+			this.splitContainerBrowseByCategory.Name = "splitContainerBrowseByCategory";
+			this.splitContainerBrowseByCategory.Orientation = System.Windows.Forms.Orientation.Horizontal;
+			// 
+			// splitContainerBrowseByCategory.Panel1
+			// 
+			this.splitContainerBrowseByCategory.Panel1.Controls.Add(this.searchColumnControlAuthor);
+			this.splitContainerBrowseByCategory.Panel1.Controls.Add(this.searchColumnControlCategory);
+			this.splitContainerBrowseByCategory.Panel1.Controls.Add(this.searchColumnControlYear);
+			this.splitContainerBrowseByCategory.Panel1.Controls.Add(this.searchColumnControlIssue);
+			// 
+			// splitContainerBrowseByCategory.Panel2
+			// 
+			this.splitContainerBrowseByCategory.Panel2.Controls.Add(this.titledContainerControlBrowseByCategoryArticles);
+			this.splitContainerBrowseByCategory.Size = new System.Drawing.Size(679, 467);
+			this.splitContainerBrowseByCategory.SplitterDistance = 200;
+			this.splitContainerBrowseByCategory.SplitterWidth = 6;
+			// 
 			// searchColumnControlAuthor
 			// 
-			this.searchColumnControlAuthor.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+			this.searchColumnControlAuthor.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.searchColumnControlAuthor.Location = new System.Drawing.Point(0, 0);
 			this.searchColumnControlAuthor.Name = "searchColumnControlAuthor";
 			this.searchColumnControlAuthor.Size = new System.Drawing.Size(277, 200);
@@ -144,6 +336,7 @@ namespace WellaVia.Console {
 			this.listBoxAuthor.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.listBoxAuthor.DataSource = this.authorsBindingSource;
 			this.listBoxAuthor.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
+			this.listBoxAuthor.FormattingEnabled = true;
 			this.listBoxAuthor.IntegralHeight = false;
 			this.listBoxAuthor.Name = "listBoxAuthor";
 			this.listBoxAuthor.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBoxAuthor_DrawItem);
@@ -161,7 +354,7 @@ namespace WellaVia.Console {
 			// 
 			// searchColumnControlCategory
 			// 
-			this.searchColumnControlCategory.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.searchColumnControlCategory.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Right)));
 			this.searchColumnControlCategory.Location = new System.Drawing.Point(283, 0);
 			this.searchColumnControlCategory.Name = "searchColumnControlCategory";
 			this.searchColumnControlCategory.Size = new System.Drawing.Size(170, 200);
@@ -173,6 +366,7 @@ namespace WellaVia.Console {
 			this.listBoxCategory.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.listBoxCategory.DataSource = this.categoriesBindingSource;
 			this.listBoxCategory.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
+			this.listBoxCategory.FormattingEnabled = true;
 			this.listBoxCategory.IntegralHeight = false;
 			this.listBoxCategory.Name = "listBoxCategory";
 			this.listBoxCategory.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBoxCategory_DrawItem);
@@ -186,7 +380,7 @@ namespace WellaVia.Console {
 			// 
 			// searchColumnControlYear
 			// 
-			this.searchColumnControlYear.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.searchColumnControlYear.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Right)));
 			this.searchColumnControlYear.Location = new System.Drawing.Point(459, 0);
 			this.searchColumnControlYear.Name = "searchColumnControlYear";
 			this.searchColumnControlYear.Size = new System.Drawing.Size(64, 200);
@@ -198,6 +392,7 @@ namespace WellaVia.Console {
 			this.listBoxYear.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.listBoxYear.DataSource = this.yearsBindingSource;
 			this.listBoxYear.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
+			this.listBoxYear.FormattingEnabled = true;
 			this.listBoxYear.IntegralHeight = false;
 			this.listBoxYear.Name = "listBoxYear";
 			this.listBoxYear.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBoxYear_DrawItem);
@@ -211,7 +406,7 @@ namespace WellaVia.Console {
 			// 
 			// searchColumnControlIssue
 			// 
-			this.searchColumnControlIssue.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.searchColumnControlIssue.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Right)));
 			this.searchColumnControlIssue.Location = new System.Drawing.Point(529, 0);
 			this.searchColumnControlIssue.Name = "searchColumnControlIssue";
 			this.searchColumnControlIssue.Size = new System.Drawing.Size(150, 200);
@@ -223,6 +418,7 @@ namespace WellaVia.Console {
 			this.listBoxIssue.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.listBoxIssue.DataSource = this.issuesBindingSource;
 			this.listBoxIssue.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
+			this.listBoxIssue.FormattingEnabled = true;
 			this.listBoxIssue.IntegralHeight = false;
 			this.listBoxIssue.Name = "listBoxIssue";
 			this.listBoxIssue.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBoxIssueDate_DrawItem);
@@ -237,8 +433,8 @@ namespace WellaVia.Console {
 			// 
 			// titledContainerControlBrowseByCategoryArticles
 			// 
-			this.titledContainerControlBrowseByCategoryArticles.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-			this.titledContainerControlBrowseByCategoryArticles.Location = new System.Drawing.Point(0, 206);
+			this.titledContainerControlBrowseByCategoryArticles.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.titledContainerControlBrowseByCategoryArticles.Location = new System.Drawing.Point(0, 0);
 			this.titledContainerControlBrowseByCategoryArticles.Name = "titledContainerControlBrowseByCategoryArticles";
 			this.titledContainerControlBrowseByCategoryArticles.Size = new System.Drawing.Size(679, 261);
 			// 
@@ -248,6 +444,7 @@ namespace WellaVia.Console {
 			this.listBoxBrowseByCategoryArticles.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.listBoxBrowseByCategoryArticles.DataSource = this.articlesBindingSource;
 			this.listBoxBrowseByCategoryArticles.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
+			this.listBoxBrowseByCategoryArticles.FormattingEnabled = true;
 			this.listBoxBrowseByCategoryArticles.IntegralHeight = false;
 			this.listBoxBrowseByCategoryArticles.Name = "listBoxBrowseByCategoryArticles";
 			this.listBoxBrowseByCategoryArticles.Click += new System.EventHandler(this.listBoxBrowseByCategoryArticles_Click);
@@ -264,16 +461,16 @@ namespace WellaVia.Console {
 			// 
 			// masterPanelBrowseByCover
 			// 
-			this.masterPanelBrowseByCover.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.masterPanelBrowseByCover.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(238)))), ((int)(((byte)(238)))), ((int)(((byte)(238)))));
 			this.masterPanelBrowseByCover.Controls.Add(this.borderContainerControlBrowseByCover);
-			this.masterPanelBrowseByCover.Location = new System.Drawing.Point(305, 56);
+			this.masterPanelBrowseByCover.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.masterPanelBrowseByCover.Location = new System.Drawing.Point(0, 0);
 			this.masterPanelBrowseByCover.Name = "masterPanelBrowseByCover";
 			this.masterPanelBrowseByCover.Size = new System.Drawing.Size(679, 467);
 			// 
 			// borderContainerControlBrowseByCover
 			// 
-			this.borderContainerControlBrowseByCover.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+			this.borderContainerControlBrowseByCover.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.borderContainerControlBrowseByCover.Location = new System.Drawing.Point(0, 0);
 			this.borderContainerControlBrowseByCover.Name = "borderContainerControlBrowseByCover";
 			this.borderContainerControlBrowseByCover.Size = new System.Drawing.Size(679, 467);
@@ -295,104 +492,8 @@ namespace WellaVia.Console {
 			this.contextMenuStripSelectYear.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStripSelectYear_Opening);
 			this.contextMenuStripSelectYear.Closing += new System.Windows.Forms.ToolStripDropDownClosingEventHandler(this.contextMenuStripSelectYear_Closing);
 			// 
-			// masterPanelBrowseByCoverTOC
-			// 
-			this.masterPanelBrowseByCoverTOC.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-			this.masterPanelBrowseByCoverTOC.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(238)))), ((int)(((byte)(238)))), ((int)(((byte)(238)))));
-			this.masterPanelBrowseByCoverTOC.Controls.Add(this.coverDisplayControlBrowseByCoverZoomedTOC);
-			this.masterPanelBrowseByCoverTOC.Controls.Add(this.titledContainerControlBrowseByCoverZoomedTOC);
-			this.masterPanelBrowseByCoverTOC.Location = new System.Drawing.Point(16, 56);
-			this.masterPanelBrowseByCoverTOC.Name = "masterPanelBrowseByCoverTOC";
-			this.masterPanelBrowseByCoverTOC.Size = new System.Drawing.Size(968, 467);
-			// 
-			// coverDisplayControlBrowseByCoverZoomedTOC
-			// 
-			this.coverDisplayControlBrowseByCoverZoomedTOC.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left)));
-			this.coverDisplayControlBrowseByCoverZoomedTOC.Location = new System.Drawing.Point(0, 0);
-			this.coverDisplayControlBrowseByCoverZoomedTOC.Name = "coverDisplayControlBrowseByCoverZoomedTOC";
-			this.coverDisplayControlBrowseByCoverZoomedTOC.Size = new System.Drawing.Size(330, 467);
-			this.coverDisplayControlBrowseByCoverZoomedTOC.OpenIssue += new WellaVia.Console.OpenIssueEventHandler(this.coverDisplayControlBrowseByCoverZoomedTOC_OpenIssue);
-			// 
-			// titledContainerControlBrowseByCoverZoomedTOC
-			// 
-			this.titledContainerControlBrowseByCoverZoomedTOC.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-			this.titledContainerControlBrowseByCoverZoomedTOC.Location = new System.Drawing.Point(336, 0);
-			this.titledContainerControlBrowseByCoverZoomedTOC.Name = "titledContainerControlBrowseByCoverZoomedTOC";
-			this.titledContainerControlBrowseByCoverZoomedTOC.Size = new System.Drawing.Size(632, 467);
-			// 
-			// listBoxBrowseByCoverZoomedTOC
-			// 
-			this.listBoxBrowseByCoverZoomedTOC.BackColor = System.Drawing.SystemColors.Window;
-			this.listBoxBrowseByCoverZoomedTOC.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-			this.listBoxBrowseByCoverZoomedTOC.DataSource = this.articlesBindingSourceBrowseByCoverZoomedTOC;
-			this.listBoxBrowseByCoverZoomedTOC.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
-			this.listBoxBrowseByCoverZoomedTOC.IntegralHeight = false;
-			this.listBoxBrowseByCoverZoomedTOC.Name = "listBoxBrowseByCoverZoomedTOC";
-			this.listBoxBrowseByCoverZoomedTOC.Click += new System.EventHandler(this.listBoxBrowseByCoverZoomedTOC_Click);
-			this.listBoxBrowseByCoverZoomedTOC.DoubleClick += new System.EventHandler(this.listBoxBrowseByCoverZoomedTOC_DoubleClick);
-			this.listBoxBrowseByCoverZoomedTOC.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBoxBrowseByCoverZoomedTOC_DrawItem);
-			this.listBoxBrowseByCoverZoomedTOC.MeasureItem += new System.Windows.Forms.MeasureItemEventHandler(this.listBoxBrowseByCoverZoomedTOC_MeasureItem);
-			this.listBoxBrowseByCoverZoomedTOC.SelectedIndexChanged += new System.EventHandler(this.listBoxBrowseByCoverZoomedTOC_SelectedIndexChanged);
-			// 
-			// articlesBindingSourceBrowseByCoverZoomedTOC
-			// 
-			this.articlesBindingSourceBrowseByCoverZoomedTOC.DataMember = "Articles";
-			this.articlesBindingSourceBrowseByCoverZoomedTOC.DataSource = this.weltalixDataSetBrowseByCoverZoomed;
-			// 
-			// weltalixDataSetBrowseByCoverZoomed
-			// 
-			this.weltalixDataSetBrowseByCoverZoomed.EnforceConstraints = false;
-			// 
-			// masterPanelTOC
-			// 
-			this.masterPanelTOC.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-			this.masterPanelTOC.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(238)))), ((int)(((byte)(238)))), ((int)(((byte)(238)))));
-			this.masterPanelTOC.Controls.Add(this.coverDisplayControlTOC);
-			this.masterPanelTOC.Controls.Add(this.titledContainerControlTOC);
-			this.masterPanelTOC.Location = new System.Drawing.Point(16, 56);
-			this.masterPanelTOC.Name = "masterPanelTOC";
-			this.masterPanelTOC.Size = new System.Drawing.Size(968, 467);
-			// 
-			// coverDisplayControlTOC
-			// 
-			this.coverDisplayControlTOC.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left)));
-			this.coverDisplayControlTOC.Location = new System.Drawing.Point(0, 0);
-			this.coverDisplayControlTOC.Name = "coverDisplayControlTOC";
-			this.coverDisplayControlTOC.Size = new System.Drawing.Size(330, 467);
-			// 
-			// titledContainerControlTOC
-			// 
-			this.titledContainerControlTOC.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-			this.titledContainerControlTOC.Location = new System.Drawing.Point(336, 0);
-			this.titledContainerControlTOC.Name = "titledContainerControlTOC";
-			this.titledContainerControlTOC.Size = new System.Drawing.Size(632, 467);
-			// 
-			// listBoxTOC
-			// 
-			this.listBoxTOC.BackColor = System.Drawing.SystemColors.Window;
-			this.listBoxTOC.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-			this.listBoxTOC.DataSource = this.articlesBindingSourceTOC;
-			this.listBoxTOC.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
-			this.listBoxTOC.IntegralHeight = false;
-			this.listBoxTOC.Name = "listBoxTOC";
-			this.listBoxTOC.Click += new System.EventHandler(this.listBoxTOC_Click);
-			this.listBoxTOC.DoubleClick += new System.EventHandler(this.listBoxTOC_DoubleClick);
-			this.listBoxTOC.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBoxTOC_DrawItem);
-			this.listBoxTOC.MeasureItem += new System.Windows.Forms.MeasureItemEventHandler(this.listBoxTOC_MeasureItem);
-			this.listBoxTOC.SelectedIndexChanged += new System.EventHandler(this.listBoxTOC_SelectedIndexChanged);
-			// 
-			// articlesBindingSourceTOC
-			// 
-			this.articlesBindingSourceTOC.DataMember = "Articles";
-			this.articlesBindingSourceTOC.DataSource = this.weltalixDataSetTOC;
-			// 
-			// weltalixDataSetTOC
-			// 
-			this.weltalixDataSetTOC.EnforceConstraints = false;
-			// 
 			// masterPanelSearch
 			// 
-			this.masterPanelSearch.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.masterPanelSearch.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(238)))), ((int)(((byte)(238)))), ((int)(((byte)(238)))));
 			this.masterPanelSearch.Controls.Add(this.searchFieldControlBasic);
 			this.masterPanelSearch.Controls.Add(this.labelAllWords);
@@ -406,7 +507,8 @@ namespace WellaVia.Console {
 			this.masterPanelSearch.Controls.Add(this.labelWithYearBetween);
 			this.masterPanelSearch.Controls.Add(this.labelYearAnd);
 			this.masterPanelSearch.Controls.Add(this.titledContainerControlSearchResultsArticles);
-			this.masterPanelSearch.Location = new System.Drawing.Point(305, 56);
+			this.masterPanelSearch.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.masterPanelSearch.Location = new System.Drawing.Point(0, 0);
 			this.masterPanelSearch.Name = "masterPanelSearch";
 			this.masterPanelSearch.Size = new System.Drawing.Size(679, 467);
 			// 
@@ -510,6 +612,7 @@ namespace WellaVia.Console {
 			this.listBoxSearchResultsArticles.BackColor = System.Drawing.SystemColors.Window;
 			this.listBoxSearchResultsArticles.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.listBoxSearchResultsArticles.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
+			this.listBoxSearchResultsArticles.FormattingEnabled = true;
 			this.listBoxSearchResultsArticles.IntegralHeight = false;
 			this.listBoxSearchResultsArticles.Name = "listBoxSearchResultsArticles";
 			this.listBoxSearchResultsArticles.Click += new System.EventHandler(this.listBoxSearchResultsArticles_Click);
@@ -554,7 +657,7 @@ namespace WellaVia.Console {
 			// 
 			// borderContainerControlSelectedArticle
 			// 
-			this.borderContainerControlSelectedArticle.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+			this.borderContainerControlSelectedArticle.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.borderContainerControlSelectedArticle.Location = new System.Drawing.Point(0, 0);
 			this.borderContainerControlSelectedArticle.Name = "borderContainerControlSelectedArticle";
 			this.borderContainerControlSelectedArticle.Size = new System.Drawing.Size(531, 80);
@@ -604,16 +707,36 @@ namespace WellaVia.Console {
 			// 
 			// BrowseSearchShelfControl
 			// 
-			this.Controls.Add(this.titledContainerControlSources);
-			this.Controls.Add(this.masterPanelBrowseByCategory);
-			this.Controls.Add(this.masterPanelBrowseByCover);
 			this.Controls.Add(this.masterPanelBrowseByCoverTOC);
 			this.Controls.Add(this.masterPanelTOC);
-			this.Controls.Add(this.masterPanelSearch);
+			this.Controls.Add(this.splitContainer1);
 			this.Controls.Add(this.masterPanelSelectedArticle);
 			this.Name = "BrowseSearchShelfControl";
+			this.Padding = new System.Windows.Forms.Padding(16, 56, 16, 107);
 			this.Size = new System.Drawing.Size(1000, 630);
+			this.masterPanelBrowseByCoverTOC.ResumeLayout(false);
+			this.splitContainerBrowseByCoverZoomed.Panel1.ResumeLayout(false);
+			this.splitContainerBrowseByCoverZoomed.Panel2.ResumeLayout(false);
+			((System.ComponentModel.ISupportInitialize)(this.splitContainerBrowseByCoverZoomed)).EndInit();
+			this.splitContainerBrowseByCoverZoomed.ResumeLayout(false);
+			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceBrowseByCoverZoomedTOC)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetBrowseByCoverZoomed)).EndInit();
+			this.masterPanelTOC.ResumeLayout(false);
+			this.splitContainerTOC.Panel1.ResumeLayout(false);
+			this.splitContainerTOC.Panel2.ResumeLayout(false);
+			((System.ComponentModel.ISupportInitialize)(this.splitContainerTOC)).EndInit();
+			this.splitContainerTOC.ResumeLayout(false);
+			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceTOC)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetTOC)).EndInit();
+			this.splitContainer1.Panel1.ResumeLayout(false);
+			this.splitContainer1.Panel2.ResumeLayout(false);
+			((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).EndInit();
+			this.splitContainer1.ResumeLayout(false);
 			this.masterPanelBrowseByCategory.ResumeLayout(false);
+			this.splitContainerBrowseByCategory.Panel1.ResumeLayout(false);
+			this.splitContainerBrowseByCategory.Panel2.ResumeLayout(false);
+			((System.ComponentModel.ISupportInitialize)(this.splitContainerBrowseByCategory)).EndInit();
+			this.splitContainerBrowseByCategory.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.authorsBindingSource)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetBrowseByCategory)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.categoriesBindingSource)).EndInit();
@@ -622,12 +745,6 @@ namespace WellaVia.Console {
 			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSource)).EndInit();
 			this.masterPanelBrowseByCover.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetBrowseByCover)).EndInit();
-			this.masterPanelBrowseByCoverTOC.ResumeLayout(false);
-			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceBrowseByCoverZoomedTOC)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetBrowseByCoverZoomed)).EndInit();
-			this.masterPanelTOC.ResumeLayout(false);
-			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceTOC)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetTOC)).EndInit();
 			this.masterPanelSearch.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetSearchResults)).EndInit();
 			this.masterPanelSelectedArticle.ResumeLayout(false);
