@@ -121,7 +121,7 @@ namespace WellaVia.Tests.Data
 			Assert.Equal(1954, dataSet.Issues[0].Year);
 
 			issuesTableAdapter.FillByIssueID(dataSet.Issues, 1);
-			Assert.Equal("101 PB0101.djvu 4 C1,1,2-3,C4", String.Join(" ", dataSet.Issues[0].IssueNumber, dataSet.Issues[0].IssueName, dataSet.Issues[0].NumberOfPages, dataSet.Issues[0].PageMap));
+			Assert.Equal("101 PB0101.djvu 6 C1,1,2,3-4,5,C4", String.Join(" ", dataSet.Issues[0].IssueNumber, dataSet.Issues[0].IssueName, dataSet.Issues[0].NumberOfPages, dataSet.Issues[0].PageMap));
 			Assert.Equal(1, issuesTableAdapter.GetDataByIssueID(2).Count);
 
 			articlesTableAdapter.FillByIssueID(dataSet.Articles, 3);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Runtime.CompilerServices;
 using Lucene.Net.Analysis.Standard;
@@ -45,6 +46,8 @@ namespace WellaVia.Tests.Data
 					writer.AddDocument(document);
 				}
 			}
+
+			CreateIssueFile(Path.Combine(Path.Combine(this.root, "Install"), "Issues"), ISSUE_101_PAGE_MAP);
 
 			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(KEY))
 			{
@@ -112,6 +115,43 @@ namespace WellaVia.Tests.Data
 			return File.ReadAllText(Path.Combine(Path.GetDirectoryName(sourcePath), "../../001_ConsoleWinForm/Database/" + fileName));
 		}
 
+		/// <summary>
+		/// Issues/PB0101.djvu: one 60x80 page per page name (a spread twice as wide), each a grey of its own,
+		/// 40 * (page index + 1), with a black 15x20 block in its top-left corner; made with c44 and djvm.
+		/// </summary>
+		private static void CreateIssueFile(string folder, string pageMap)
+		{
+			string[] pageNames = pageMap.Split(',');
+			string arguments = "-c \"" + Path.Combine(folder, "PB0101.djvu") + "\"";
+
+			System.IO.Directory.CreateDirectory(folder);
+			for (int pageIndex = 0; pageIndex < pageNames.Length; pageIndex++)
+			{
+				int width = pageNames[pageIndex].Contains("-") ? 120 : 60;
+				byte[] header = System.Text.Encoding.ASCII.GetBytes(String.Format("P5\n{0} 80\n255\n", width));
+				byte[] image = new byte[header.Length + width * 80];
+				string pageFile = Path.Combine(folder, pageIndex + ".djvu");
+
+				header.CopyTo(image, 0);
+				for (int i = 0; i < width * 80; i++)
+				{
+					image[header.Length + i] = (byte)((i % width < 15 && i / width < 20) ? 0 : 40 * (pageIndex + 1));
+				}
+				File.WriteAllBytes(pageFile + ".pgm", image);
+				Run("c44", String.Format("-dpi 100 \"{0}.pgm\" \"{0}\"", pageFile));
+				arguments += " \"" + pageFile + "\"";
+			}
+			Run("djvm", arguments);
+		}
+
+		private static void Run(string program, string arguments)
+		{
+			using (Process process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false }))
+			{
+				process.WaitForExit();
+			}
+		}
+
 		private static void Execute(string databaseFile, string sql)
 		{
 			using (SqliteConnection connection = new SqliteConnection("Data Source=" + databaseFile))
@@ -130,8 +170,10 @@ namespace WellaVia.Tests.Data
 
 		private const string KEY = "Software\\Weltalix\\WellaVia\\Elvivia";
 
+		public const string ISSUE_101_PAGE_MAP = "C1,1,2,3-4,5,C4";
+
 		private const string SAMPLE = @"
-INSERT INTO Issues VALUES (1, '101', 'PB0101.djvu', '1953-01-01', 1953, 4, 'C1,1,2-3,C4');
+INSERT INTO Issues VALUES (1, '101', 'PB0101.djvu', '1953-01-01', 1953, 6, 'C1,1,2,3-4,5,C4');
 INSERT INTO Issues VALUES (2, '102', 'PB0102.djvu', '1953-02-01', 1953, 4, 'C1,1,2-3,C4');
 INSERT INTO Issues VALUES (3, '5/6', 'PB0005_0006.djvu', '1954-05-01/1954-06-01', 1954, 4, 'C1,1,2-3,C4');
 INSERT INTO Issues VALUES (4, '201', 'PB0201.djvu', '1955-01-01', 1955, 2, 'C1,C2');
@@ -140,7 +182,7 @@ INSERT INTO Authors VALUES (2, 'Roe, Richard');
 INSERT INTO Categories VALUES (1, 'Fiction');
 INSERT INTO Categories VALUES (2, 'Science');
 INSERT INTO Categories VALUES (3, 'Humor');
-INSERT INTO Articles VALUES (10, 1, 'Moon Rockets', 'Jane Doe', '2-3', 'Rockets to the moon.', 2, NULL, NULL);
+INSERT INTO Articles VALUES (10, 1, 'Moon Rockets', 'Jane Doe', '3-4', 'Rockets to the moon.', 2, NULL, NULL);
 INSERT INTO Articles VALUES (11, 1, 'The Last Laugh', 'Richard Roe', '4', 'A clown.', 3, 1, NULL);
 INSERT INTO Articles VALUES (12, 2, 'Star Garden', 'Jane Doe and Richard Roe', '1', 'Flowers.', 1, NULL, NULL);
 INSERT INTO Articles VALUES (13, 3, 'Ocean Depths', NULL, NULL, NULL, 2, NULL, NULL);

@@ -130,7 +130,8 @@ namespace WellaVia.Console
                 x = printerBounds.X + Utility.CenterMinZero(w, printerWidth);
                 y = printerBounds.Y;
             }
-            e.Graphics.DrawImage(pageBitmap.Bitmap, new Rectangle((int)x, (int)y, (int)w, (int)h), 0, 0, pageBitmap.Bitmap.Width, pageBitmap.Bitmap.Height, GraphicsUnit.Pixel);
+            // The whole page into the rectangle (Mono misplaces images drawn from a source rectangle when printing).
+            e.Graphics.DrawImage(pageBitmap.Bitmap, new Rectangle((int)x, (int)y, (int)w, (int)h));
             e.HasMorePages = PageIndex < PageEnd;
             PageIndex = pageIndex + 1;
         }

@@ -994,8 +994,8 @@ namespace WellaVia.Console {
 							
 								// NOTE: Everything now is off, just to get the print range control to start at the page being viewed, 
 								// had to reverse the page range after the fact.
-								printDialog.PrinterSettings.FromPage = actIndexStart;
-								printDialog.PrinterSettings.ToPage = actIndexEnd;
+								printDialog.PrinterSettings.FromPage = actIndexStart + 1;
+								printDialog.PrinterSettings.ToPage = actIndexEnd + 1;
 							}
 
 							pDoc.Print();

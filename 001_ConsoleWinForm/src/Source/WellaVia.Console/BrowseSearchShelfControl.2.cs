@@ -76,6 +76,7 @@ namespace WellaVia.Console
 
             if (issuesTableAdapter.BuildQuery(authorID, categoryID, year, searchText, issueSearchColumn, firstYear, lastYear, issueIDList) == true)
             {
+                browseByCategoryResetInProgress = true;
                 listBoxIssue.BeginUpdate();
                 issuesTableAdapter.ExecuteQuery(weltalixDataSetBrowseByCategory.Issues);
                 listBoxIssue.SelectedIndex = -1;
@@ -91,8 +92,9 @@ namespace WellaVia.Console
                     }
                 }
 
-                listBoxIssue.SelectedIndex = -1;
+                ClearListBoxSelection(listBoxIssue);
                 listBoxIssue.EndUpdate();
+                browseByCategoryResetInProgress = false;
                 listBoxIssue.Invalidate();
                 listBoxIssue.Update();
             }

@@ -423,7 +423,7 @@ namespace WellaVia.Console
       {
         browseByCategorySearchColumnControlArray[columnIndex].SearchText = null;
         browseByCategorySearchColumnControlArray[columnIndex].Locked = false;
-        browseByCategoryListBoxArray[columnIndex].SelectedIndex = -1;
+        ClearListBoxSelection(browseByCategoryListBoxArray[columnIndex]);
         browseByCategoryListBoxArray[columnIndex].Enabled = true;
       }
       browseByCategoryResetInProgress = false;
@@ -436,6 +436,16 @@ namespace WellaVia.Console
         UpdateIssueListBox();
         UpdateBrowseByCategoryResults();
       }
+    }
+
+    // Under Mono a data-bound list goes back to its first row when -1 is set from another row.
+    private static void ClearListBoxSelection(ListBox listBox)
+    {
+      if (listBox.SelectedIndex > 0)
+      {
+        listBox.SelectedIndex = 0;
+      }
+      listBox.SelectedIndex = -1;
     }
 
     // After a user selects a particular value for searching, we lock down all other search columns to preserve that state
@@ -481,6 +491,7 @@ namespace WellaVia.Console
 
       if (authorsTableAdapter.BuildQuery(categoryID, selectedYear, issueID, searchColumnControlAuthor.SearchText, leftYear, rightYear, limitDiscNumbers))
       {
+        browseByCategoryResetInProgress = true;
         listBoxAuthor.BeginUpdate();
         authorsTableAdapter.ExecuteQuery(weltalixDataSetBrowseByCategory.Authors);
         listBoxAuthor.SelectedIndex = -1;
@@ -494,8 +505,9 @@ namespace WellaVia.Console
             }
           }
         }
-        listBoxAuthor.SelectedIndex = -1;
+        ClearListBoxSelection(listBoxAuthor);
         listBoxAuthor.EndUpdate();
+        browseByCategoryResetInProgress = false;
         listBoxAuthor.Invalidate();
         listBoxAuthor.Update();
       }
@@ -530,6 +542,7 @@ namespace WellaVia.Console
 
       if (categoriesTableAdapter.BuildQuery(authorID, selectedYear, issueID, searchColumnControlCategory.SearchText, leftYear, rightYear, limitDiscNumbers))
       {
+        browseByCategoryResetInProgress = true;
         listBoxCategory.BeginUpdate();
         categoriesTableAdapter.ExecuteQuery(weltalixDataSetBrowseByCategory.Categories);
         listBoxCategory.SelectedIndex = -1;
@@ -543,8 +556,9 @@ namespace WellaVia.Console
             }
           }
         }
-        listBoxCategory.SelectedIndex = -1;
+        ClearListBoxSelection(listBoxCategory);
         listBoxCategory.EndUpdate();
+        browseByCategoryResetInProgress = false;
         listBoxCategory.Invalidate();
         listBoxCategory.Update();
       }
@@ -579,6 +593,7 @@ namespace WellaVia.Console
 
       if (yearsTableAdapter.BuildQuery(authorID, categoryID, issueID, searchColumnControlYear.SearchText, leftYear, rightYear, limitDiscNumbers))
       {
+        browseByCategoryResetInProgress = true;
         listBoxYear.BeginUpdate();
         yearsTableAdapter.ExecuteQuery(weltalixDataSetBrowseByCategory.Years);
         listBoxYear.SelectedIndex = -1;
@@ -592,8 +607,9 @@ namespace WellaVia.Console
             }
           }
         }
-        listBoxYear.SelectedIndex = -1;
+        ClearListBoxSelection(listBoxYear);
         listBoxYear.EndUpdate();
+        browseByCategoryResetInProgress = false;
         listBoxYear.Invalidate();
         listBoxYear.Update();
       }

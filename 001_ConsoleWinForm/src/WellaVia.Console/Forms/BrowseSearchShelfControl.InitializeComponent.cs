@@ -10,15 +10,14 @@ namespace WellaVia.Console {
 		/// </summary>
 		private void InitializeComponent() {
 			this.components = new System.ComponentModel.Container();
+			this.splitContainerTOC = new System.Windows.Forms.SplitContainer();
 			this.masterPanelBrowseByCoverTOC = new WellaVia.UI.MasterPanel();
-			this.splitContainerBrowseByCoverZoomed = new System.Windows.Forms.SplitContainer();
 			this.coverDisplayControlBrowseByCoverZoomedTOC = new WellaVia.Console.CoverDisplayControl();
 			this.titledContainerControlBrowseByCoverZoomedTOC = new WellaVia.Console.TitledContainerControl();
 			this.listBoxBrowseByCoverZoomedTOC = new System.Windows.Forms.ListBox();
 			this.articlesBindingSourceBrowseByCoverZoomedTOC = new System.Windows.Forms.BindingSource(this.components);
 			this.weltalixDataSetBrowseByCoverZoomed = new WellaVia.Console.WeltalixDataSet();
 			this.masterPanelTOC = new WellaVia.UI.MasterPanel();
-			this.splitContainerTOC = new System.Windows.Forms.SplitContainer();
 			this.coverDisplayControlTOC = new WellaVia.Console.CoverDisplayControl();
 			this.titledContainerControlTOC = new WellaVia.Console.TitledContainerControl();
 			this.listBoxTOC = new System.Windows.Forms.ListBox();
@@ -81,18 +80,14 @@ namespace WellaVia.Console {
 			this.issuesTableAdapter = new WellaVia.Console.WeltalixDataSetTableAdapters.IssuesTableAdapter();
 			this.articlesTableAdapter = new WellaVia.Console.WeltalixDataSetTableAdapters.ArticlesTableAdapter();
 			this.readingListManagerComponent = new WellaVia.Console.ReadingListManagerComponent(this.components);
-			this.masterPanelBrowseByCoverTOC.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.splitContainerBrowseByCoverZoomed)).BeginInit();
-			this.splitContainerBrowseByCoverZoomed.Panel1.SuspendLayout();
-			this.splitContainerBrowseByCoverZoomed.Panel2.SuspendLayout();
-			this.splitContainerBrowseByCoverZoomed.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceBrowseByCoverZoomedTOC)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetBrowseByCoverZoomed)).BeginInit();
-			this.masterPanelTOC.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.splitContainerTOC)).BeginInit();
 			this.splitContainerTOC.Panel1.SuspendLayout();
 			this.splitContainerTOC.Panel2.SuspendLayout();
 			this.splitContainerTOC.SuspendLayout();
+			this.masterPanelBrowseByCoverTOC.SuspendLayout();
+			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceBrowseByCoverZoomedTOC)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetBrowseByCoverZoomed)).BeginInit();
+			this.masterPanelTOC.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceTOC)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetTOC)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
@@ -118,36 +113,34 @@ namespace WellaVia.Console {
 			this.panelSelectArticle.SuspendLayout();
 			this.SuspendLayout();
 			// 
+			// splitContainerTOC
+			// 
+			this.splitContainerTOC.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+			this.splitContainerTOC.BackColor = System.Drawing.Color.Transparent;
+			this.splitContainerTOC.Location = new System.Drawing.Point(16, 56);
+			this.splitContainerTOC.Name = "splitContainerTOC";
+			// 
+			// splitContainerTOC.Panel1
+			// 
+			this.splitContainerTOC.Panel1.Controls.Add(this.masterPanelBrowseByCoverTOC);
+			this.splitContainerTOC.Panel1.Controls.Add(this.masterPanelTOC);
+			this.splitContainerTOC.Panel1.Controls.Add(this.splitContainer1);
+			this.splitContainerTOC.Panel2Collapsed = true;
+			this.splitContainerTOC.Size = new System.Drawing.Size(968, 467);
+			// 
 			// masterPanelBrowseByCoverTOC
 			// 
 			this.masterPanelBrowseByCoverTOC.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(238)))), ((int)(((byte)(238)))), ((int)(((byte)(238)))));
-			this.masterPanelBrowseByCoverTOC.Controls.Add(this.splitContainerBrowseByCoverZoomed);
+			this.masterPanelBrowseByCoverTOC.Controls.Add(this.titledContainerControlBrowseByCoverZoomedTOC);
+			this.masterPanelBrowseByCoverTOC.Controls.Add(this.coverDisplayControlBrowseByCoverZoomedTOC);
 			this.masterPanelBrowseByCoverTOC.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.masterPanelBrowseByCoverTOC.Location = new System.Drawing.Point(16, 56);
+			this.masterPanelBrowseByCoverTOC.Location = new System.Drawing.Point(0, 0);
 			this.masterPanelBrowseByCoverTOC.Name = "masterPanelBrowseByCoverTOC";
 			this.masterPanelBrowseByCoverTOC.Size = new System.Drawing.Size(968, 467);
 			// 
-			// splitContainerBrowseByCoverZoomed
-			// 
-			this.splitContainerBrowseByCoverZoomed.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.splitContainerBrowseByCoverZoomed.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
-			this.splitContainerBrowseByCoverZoomed.Location = new System.Drawing.Point(0, 0);
-			this.splitContainerBrowseByCoverZoomed.Name = "splitContainerBrowseByCoverZoomed";
-			// 
-			// splitContainerBrowseByCoverZoomed.Panel1
-			// 
-			this.splitContainerBrowseByCoverZoomed.Panel1.Controls.Add(this.coverDisplayControlBrowseByCoverZoomedTOC);
-			// 
-			// splitContainerBrowseByCoverZoomed.Panel2
-			// 
-			this.splitContainerBrowseByCoverZoomed.Panel2.Controls.Add(this.titledContainerControlBrowseByCoverZoomedTOC);
-			this.splitContainerBrowseByCoverZoomed.Size = new System.Drawing.Size(968, 467);
-			this.splitContainerBrowseByCoverZoomed.SplitterDistance = 330;
-			this.splitContainerBrowseByCoverZoomed.SplitterWidth = 6;
-			// 
 			// coverDisplayControlBrowseByCoverZoomedTOC
 			// 
-			this.coverDisplayControlBrowseByCoverZoomedTOC.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.coverDisplayControlBrowseByCoverZoomedTOC.Dock = System.Windows.Forms.DockStyle.Left;
 			this.coverDisplayControlBrowseByCoverZoomedTOC.Location = new System.Drawing.Point(0, 0);
 			this.coverDisplayControlBrowseByCoverZoomedTOC.Name = "coverDisplayControlBrowseByCoverZoomedTOC";
 			this.coverDisplayControlBrowseByCoverZoomedTOC.Size = new System.Drawing.Size(330, 467);
@@ -156,9 +149,9 @@ namespace WellaVia.Console {
 			// titledContainerControlBrowseByCoverZoomedTOC
 			// 
 			this.titledContainerControlBrowseByCoverZoomedTOC.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.titledContainerControlBrowseByCoverZoomedTOC.Location = new System.Drawing.Point(0, 0);
+			this.titledContainerControlBrowseByCoverZoomedTOC.Location = new System.Drawing.Point(330, 0);
 			this.titledContainerControlBrowseByCoverZoomedTOC.Name = "titledContainerControlBrowseByCoverZoomedTOC";
-			this.titledContainerControlBrowseByCoverZoomedTOC.Size = new System.Drawing.Size(632, 467);
+			this.titledContainerControlBrowseByCoverZoomedTOC.Size = new System.Drawing.Size(638, 467);
 			// 
 			// listBoxBrowseByCoverZoomedTOC
 			// 
@@ -187,33 +180,16 @@ namespace WellaVia.Console {
 			// masterPanelTOC
 			// 
 			this.masterPanelTOC.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(238)))), ((int)(((byte)(238)))), ((int)(((byte)(238)))));
-			this.masterPanelTOC.Controls.Add(this.splitContainerTOC);
+			this.masterPanelTOC.Controls.Add(this.titledContainerControlTOC);
+			this.masterPanelTOC.Controls.Add(this.coverDisplayControlTOC);
 			this.masterPanelTOC.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.masterPanelTOC.Location = new System.Drawing.Point(16, 56);
+			this.masterPanelTOC.Location = new System.Drawing.Point(0, 0);
 			this.masterPanelTOC.Name = "masterPanelTOC";
 			this.masterPanelTOC.Size = new System.Drawing.Size(968, 467);
 			// 
-			// splitContainerTOC
-			// 
-			this.splitContainerTOC.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.splitContainerTOC.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
-			this.splitContainerTOC.Location = new System.Drawing.Point(0, 0);
-			this.splitContainerTOC.Name = "splitContainerTOC";
-			// 
-			// splitContainerTOC.Panel1
-			// 
-			this.splitContainerTOC.Panel1.Controls.Add(this.coverDisplayControlTOC);
-			// 
-			// splitContainerTOC.Panel2
-			// 
-			this.splitContainerTOC.Panel2.Controls.Add(this.titledContainerControlTOC);
-			this.splitContainerTOC.Size = new System.Drawing.Size(968, 467);
-			this.splitContainerTOC.SplitterDistance = 330;
-			this.splitContainerTOC.SplitterWidth = 6;
-			// 
 			// coverDisplayControlTOC
 			// 
-			this.coverDisplayControlTOC.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.coverDisplayControlTOC.Dock = System.Windows.Forms.DockStyle.Left;
 			this.coverDisplayControlTOC.Location = new System.Drawing.Point(0, 0);
 			this.coverDisplayControlTOC.Name = "coverDisplayControlTOC";
 			this.coverDisplayControlTOC.Size = new System.Drawing.Size(330, 467);
@@ -221,9 +197,9 @@ namespace WellaVia.Console {
 			// titledContainerControlTOC
 			// 
 			this.titledContainerControlTOC.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.titledContainerControlTOC.Location = new System.Drawing.Point(0, 0);
+			this.titledContainerControlTOC.Location = new System.Drawing.Point(330, 0);
 			this.titledContainerControlTOC.Name = "titledContainerControlTOC";
-			this.titledContainerControlTOC.Size = new System.Drawing.Size(632, 467);
+			this.titledContainerControlTOC.Size = new System.Drawing.Size(638, 467);
 			// 
 			// listBoxTOC
 			// 
@@ -255,7 +231,7 @@ namespace WellaVia.Console {
 			this.splitContainer1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.splitContainer1.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
 			this.splitContainer1.IsSplitterFixed = true;
-			this.splitContainer1.Location = new System.Drawing.Point(16, 56);
+			this.splitContainer1.Location = new System.Drawing.Point(0, 0);
 			this.splitContainer1.Name = "splitContainer1";
 			// 
 			// splitContainer1.Panel1
@@ -324,9 +300,10 @@ namespace WellaVia.Console {
 			// 
 			// searchColumnControlAuthor
 			// 
-			this.searchColumnControlAuthor.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+			this.searchColumnControlAuthor.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.searchColumnControlAuthor.Location = new System.Drawing.Point(0, 0);
 			this.searchColumnControlAuthor.Name = "searchColumnControlAuthor";
+			this.searchColumnControlAuthor.Padding = new System.Windows.Forms.Padding(0, 0, 6, 0);
 			this.searchColumnControlAuthor.Size = new System.Drawing.Size(277, 200);
 			this.searchColumnControlAuthor.SearchTextChanged += new System.EventHandler(this.searchColumnControlAuthor_SearchTextChanged);
 			// 
@@ -354,10 +331,11 @@ namespace WellaVia.Console {
 			// 
 			// searchColumnControlCategory
 			// 
-			this.searchColumnControlCategory.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Right)));
+			this.searchColumnControlCategory.Dock = System.Windows.Forms.DockStyle.Right;
 			this.searchColumnControlCategory.Location = new System.Drawing.Point(283, 0);
 			this.searchColumnControlCategory.Name = "searchColumnControlCategory";
-			this.searchColumnControlCategory.Size = new System.Drawing.Size(170, 200);
+			this.searchColumnControlCategory.Padding = new System.Windows.Forms.Padding(0, 0, 6, 0);
+			this.searchColumnControlCategory.Size = new System.Drawing.Size(176, 200);
 			this.searchColumnControlCategory.SearchTextChanged += new System.EventHandler(this.searchColumnControlCategory_SearchTextChanged);
 			// 
 			// listBoxCategory
@@ -380,10 +358,11 @@ namespace WellaVia.Console {
 			// 
 			// searchColumnControlYear
 			// 
-			this.searchColumnControlYear.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Right)));
+			this.searchColumnControlYear.Dock = System.Windows.Forms.DockStyle.Right;
 			this.searchColumnControlYear.Location = new System.Drawing.Point(459, 0);
 			this.searchColumnControlYear.Name = "searchColumnControlYear";
-			this.searchColumnControlYear.Size = new System.Drawing.Size(64, 200);
+			this.searchColumnControlYear.Padding = new System.Windows.Forms.Padding(0, 0, 6, 0);
+			this.searchColumnControlYear.Size = new System.Drawing.Size(70, 200);
 			this.searchColumnControlYear.SearchTextChanged += new System.EventHandler(this.searchColumnControlYear_SearchTextChanged);
 			// 
 			// listBoxYear
@@ -406,7 +385,7 @@ namespace WellaVia.Console {
 			// 
 			// searchColumnControlIssue
 			// 
-			this.searchColumnControlIssue.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Right)));
+			this.searchColumnControlIssue.Dock = System.Windows.Forms.DockStyle.Right;
 			this.searchColumnControlIssue.Location = new System.Drawing.Point(529, 0);
 			this.searchColumnControlIssue.Name = "searchColumnControlIssue";
 			this.searchColumnControlIssue.Size = new System.Drawing.Size(150, 200);
@@ -514,7 +493,6 @@ namespace WellaVia.Console {
 			// 
 			// searchFieldControlBasic
 			// 
-			this.searchFieldControlBasic.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.searchFieldControlBasic.Location = new System.Drawing.Point(6, 0);
 			this.searchFieldControlBasic.Name = "searchFieldControlBasic";
 			this.searchFieldControlBasic.Size = new System.Drawing.Size(600, 24);
@@ -530,7 +508,6 @@ namespace WellaVia.Console {
 			// 
 			// searchFieldControlAllWords
 			// 
-			this.searchFieldControlAllWords.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.searchFieldControlAllWords.Location = new System.Drawing.Point(136, 0);
 			this.searchFieldControlAllWords.Name = "searchFieldControlAllWords";
 			this.searchFieldControlAllWords.Size = new System.Drawing.Size(470, 24);
@@ -546,7 +523,6 @@ namespace WellaVia.Console {
 			// 
 			// searchFieldControlExactPhrase
 			// 
-			this.searchFieldControlExactPhrase.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.searchFieldControlExactPhrase.Location = new System.Drawing.Point(136, 29);
 			this.searchFieldControlExactPhrase.Name = "searchFieldControlExactPhrase";
 			this.searchFieldControlExactPhrase.Size = new System.Drawing.Size(470, 24);
@@ -562,7 +538,6 @@ namespace WellaVia.Console {
 			// 
 			// searchFieldControlAnyWords
 			// 
-			this.searchFieldControlAnyWords.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.searchFieldControlAnyWords.Location = new System.Drawing.Point(136, 58);
 			this.searchFieldControlAnyWords.Name = "searchFieldControlAnyWords";
 			this.searchFieldControlAnyWords.Size = new System.Drawing.Size(470, 24);
@@ -578,7 +553,6 @@ namespace WellaVia.Console {
 			// 
 			// searchFieldControlWithoutWords
 			// 
-			this.searchFieldControlWithoutWords.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.searchFieldControlWithoutWords.Location = new System.Drawing.Point(136, 87);
 			this.searchFieldControlWithoutWords.Name = "searchFieldControlWithoutWords";
 			this.searchFieldControlWithoutWords.Size = new System.Drawing.Size(470, 24);
@@ -602,7 +576,6 @@ namespace WellaVia.Console {
 			// 
 			// titledContainerControlSearchResultsArticles
 			// 
-			this.titledContainerControlSearchResultsArticles.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.titledContainerControlSearchResultsArticles.Location = new System.Drawing.Point(6, 30);
 			this.titledContainerControlSearchResultsArticles.Name = "titledContainerControlSearchResultsArticles";
 			this.titledContainerControlSearchResultsArticles.Size = new System.Drawing.Size(667, 434);
@@ -665,67 +638,61 @@ namespace WellaVia.Console {
 			// panelSelectArticle
 			// 
 			this.panelSelectArticle.BackColor = System.Drawing.Color.White;
-			this.panelSelectArticle.Controls.Add(this.labelArticleTitle);
-			this.panelSelectArticle.Controls.Add(this.labelArticleCategory);
 			this.panelSelectArticle.Controls.Add(this.labelArticleInfo);
 			this.panelSelectArticle.Controls.Add(this.labelArticlePages);
+			this.panelSelectArticle.Controls.Add(this.labelArticleCategory);
+			this.panelSelectArticle.Controls.Add(this.labelArticleTitle);
 			this.panelSelectArticle.Name = "panelSelectArticle";
+			this.panelSelectArticle.Padding = new System.Windows.Forms.Padding(5, 3, 5, 2);
 			this.panelSelectArticle.Size = new System.Drawing.Size(531, 80);
 			// 
 			// labelArticleTitle
 			// 
-			this.labelArticleTitle.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.labelArticleTitle.AutoEllipsis = true;
 			this.labelArticleTitle.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel);
+			this.labelArticleTitle.Dock = System.Windows.Forms.DockStyle.Top;
 			this.labelArticleTitle.Location = new System.Drawing.Point(5, 3);
 			this.labelArticleTitle.Name = "labelArticleTitle";
 			this.labelArticleTitle.Size = new System.Drawing.Size(521, 15);
 			// 
 			// labelArticleCategory
 			// 
-			this.labelArticleCategory.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.labelArticleCategory.AutoEllipsis = true;
 			this.labelArticleCategory.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(71)))), ((int)(((byte)(106)))), ((int)(((byte)(139)))));
+			this.labelArticleCategory.Dock = System.Windows.Forms.DockStyle.Top;
 			this.labelArticleCategory.Location = new System.Drawing.Point(5, 18);
 			this.labelArticleCategory.Name = "labelArticleCategory";
 			this.labelArticleCategory.Size = new System.Drawing.Size(521, 14);
 			// 
 			// labelArticleInfo
 			// 
-			this.labelArticleInfo.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.labelArticleInfo.AutoEllipsis = true;
-			this.labelArticleInfo.Location = new System.Drawing.Point(5, 33);
+			this.labelArticleInfo.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.labelArticleInfo.Location = new System.Drawing.Point(5, 32);
 			this.labelArticleInfo.Name = "labelArticleInfo";
-			this.labelArticleInfo.Size = new System.Drawing.Size(521, 30);
+			this.labelArticleInfo.Size = new System.Drawing.Size(521, 32);
 			// 
 			// labelArticlePages
 			// 
-			this.labelArticlePages.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-			this.labelArticlePages.Location = new System.Drawing.Point(5, 63);
+			this.labelArticlePages.Dock = System.Windows.Forms.DockStyle.Bottom;
+			this.labelArticlePages.Location = new System.Drawing.Point(5, 64);
 			this.labelArticlePages.Name = "labelArticlePages";
 			this.labelArticlePages.Size = new System.Drawing.Size(521, 14);
 			// 
 			// BrowseSearchShelfControl
 			// 
-			this.Controls.Add(this.masterPanelBrowseByCoverTOC);
-			this.Controls.Add(this.masterPanelTOC);
-			this.Controls.Add(this.splitContainer1);
+			this.Controls.Add(this.splitContainerTOC);
 			this.Controls.Add(this.masterPanelSelectedArticle);
 			this.Name = "BrowseSearchShelfControl";
-			this.Padding = new System.Windows.Forms.Padding(16, 56, 16, 107);
 			this.Size = new System.Drawing.Size(1000, 630);
-			this.masterPanelBrowseByCoverTOC.ResumeLayout(false);
-			this.splitContainerBrowseByCoverZoomed.Panel1.ResumeLayout(false);
-			this.splitContainerBrowseByCoverZoomed.Panel2.ResumeLayout(false);
-			((System.ComponentModel.ISupportInitialize)(this.splitContainerBrowseByCoverZoomed)).EndInit();
-			this.splitContainerBrowseByCoverZoomed.ResumeLayout(false);
-			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceBrowseByCoverZoomedTOC)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetBrowseByCoverZoomed)).EndInit();
-			this.masterPanelTOC.ResumeLayout(false);
 			this.splitContainerTOC.Panel1.ResumeLayout(false);
 			this.splitContainerTOC.Panel2.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.splitContainerTOC)).EndInit();
 			this.splitContainerTOC.ResumeLayout(false);
+			this.masterPanelBrowseByCoverTOC.ResumeLayout(false);
+			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceBrowseByCoverZoomedTOC)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetBrowseByCoverZoomed)).EndInit();
+			this.masterPanelTOC.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.articlesBindingSourceTOC)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.weltalixDataSetTOC)).EndInit();
 			this.splitContainer1.Panel1.ResumeLayout(false);

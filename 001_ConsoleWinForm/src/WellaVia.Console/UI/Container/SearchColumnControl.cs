@@ -5,10 +5,11 @@ using System.Windows.Forms;
 namespace WellaVia.Console
 {
 	/// <summary>
-	/// A TitledContainerControl whose child is a search box over a ListBox: the title bar and
-	/// its column titles are TitledContainerControl's.
+	/// A column of the browse-by-category panel: a TitledContainerControl (its title bar and
+	/// column titles) whose child is a search box over the ListBox. The column honours its
+	/// Padding, so that columns docked side by side keep a gap.
 	/// </summary>
-	public class SearchColumnControl : TitledContainerControl
+	public class SearchColumnControl : UserControl
 	{
 		#region variables
 
@@ -16,6 +17,7 @@ namespace WellaVia.Console
 		private bool locked;
 		#endregion variables
 
+		private WellaVia.Console.TitledContainerControl titledContainerControl;
 		private System.Windows.Forms.Panel panelSearchColumn;
 		private System.Windows.Forms.TextBox textBoxSearch;
 
@@ -30,7 +32,7 @@ namespace WellaVia.Console
 		{
 			InitializeComponent();
 
-			ChildControl = panelSearchColumn;
+			titledContainerControl.ChildControl = panelSearchColumn;
 		}
 		#endregion constructor
 
@@ -52,8 +54,8 @@ namespace WellaVia.Console
 				if (listBox != null)
 				{
 					listBox.Parent = panelSearchColumn;
-					listBox.Bounds = new Rectangle(0, textBoxSearch.Bottom - 1, panelSearchColumn.Width, panelSearchColumn.Height - textBoxSearch.Bottom + 1);
-					listBox.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+					listBox.Dock = DockStyle.Fill;
+					listBox.BringToFront();
 				}
 			}
 		}
@@ -85,8 +87,15 @@ namespace WellaVia.Console
 			{
 				locked = value;
 				textBoxSearch.Enabled = !locked;
-				Invalidate();
+
+				// The title bar shows the lock: its column titles are grayed
+				titledContainerControl.ForeColor = locked ? SystemColors.GrayText : SystemColors.ControlText;
 			}
+		}
+
+		public void AddColumnDescriptor(ColumnDescriptor columnDescriptor)
+		{
+			titledContainerControl.AddColumnDescriptor(columnDescriptor);
 		}
 
 		#region overrides
@@ -99,19 +108,12 @@ namespace WellaVia.Console
 			}
 		}
 
-		protected override void OnPaint(PaintEventArgs e)
+		protected override void OnInvalidated(InvalidateEventArgs e)
 		{
-			base.OnPaint(e);
+			base.OnInvalidated(e);
 
-			if (locked)
-			{
-				// Wash out the title bar: the column is locked to its selection
-				Rectangle titleBarRectangle = new Rectangle(1, 1, Width - 2, panelSearchColumn.Parent.Top - 2);
-				using (SolidBrush lockedSolidBrush = new SolidBrush(Color.FromArgb(160, 238, 238, 238)))
-				{
-					e.Graphics.FillRectangle(lockedSolidBrush, titleBarRectangle);
-				}
-			}
+			// The column titles are drawn by the titled container
+			titledContainerControl.Invalidate();
 		}
 		#endregion overrides
 
@@ -131,23 +133,31 @@ namespace WellaVia.Console
 		/// </summary>
 		private void InitializeComponent()
 		{
+			this.titledContainerControl = new WellaVia.Console.TitledContainerControl();
 			this.panelSearchColumn = new System.Windows.Forms.Panel();
 			this.textBoxSearch = new System.Windows.Forms.TextBox();
 			this.panelSearchColumn.SuspendLayout();
 			this.SuspendLayout();
 			// 
+			// titledContainerControl
+			// 
+			this.titledContainerControl.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.titledContainerControl.Name = "titledContainerControl";
+			this.titledContainerControl.TabIndex = 0;
+			// 
 			// panelSearchColumn
 			// 
 			this.panelSearchColumn.BackColor = System.Drawing.Color.White;
 			this.panelSearchColumn.Controls.Add(this.textBoxSearch);
+			this.panelSearchColumn.ForeColor = System.Drawing.SystemColors.ControlText;
 			this.panelSearchColumn.Name = "panelSearchColumn";
 			this.panelSearchColumn.Size = new System.Drawing.Size(200, 200);
 			this.panelSearchColumn.TabIndex = 0;
 			// 
 			// textBoxSearch
 			// 
-			this.textBoxSearch.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.textBoxSearch.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+			this.textBoxSearch.Dock = System.Windows.Forms.DockStyle.Top;
 			this.textBoxSearch.Name = "textBoxSearch";
 			this.textBoxSearch.Size = new System.Drawing.Size(200, 20);
 			this.textBoxSearch.TabIndex = 0;
@@ -155,6 +165,8 @@ namespace WellaVia.Console
 			// 
 			// SearchColumnControl
 			// 
+			this.Controls.Add(this.titledContainerControl);
+			this.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
 			this.Name = "SearchColumnControl";
 			this.panelSearchColumn.ResumeLayout(false);
 			this.panelSearchColumn.PerformLayout();
