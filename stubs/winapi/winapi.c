@@ -26,9 +26,8 @@
  * DVDManagerComponent.cs declares LoadLibrary/FreeLibrary but never calls them,
  * so they are not provided.
  *
- * Mono resolves CharSet.Auto/Ansi entry points by trying the plain name first
- * and then the name with an "A" suffix; the plain names are the real exports,
- * the "A" names are aliases.
+ * Mono resolves CharSet.Auto/Ansi entry points by trying the plain name first,
+ * so the plain names are exported.
  */
 
 #include <pthread.h>
@@ -103,11 +102,6 @@ done:
 	return id;
 }
 
-WINAPI_EXPORT uint32_t RegisterWindowMessageA(const char *lpString)
-{
-	return RegisterWindowMessage(lpString);
-}
-
 /* There is no window manager API to reach: no window is ever minimized, and
  * restoring / activating "succeeds". */
 
@@ -153,14 +147,6 @@ WINAPI_EXPORT void *CreateFile(const char *lpFileName, uint32_t dwDesiredAccess,
 	(void)dwFlagsAndAttributes;
 	(void)hTemplateFile;
 	return INVALID_HANDLE_VALUE;
-}
-
-WINAPI_EXPORT void *CreateFileA(const char *lpFileName, uint32_t dwDesiredAccess,
-	uint32_t dwShareMode, void *lpSecurityAttributes, uint32_t dwCreationDisposition,
-	uint32_t dwFlagsAndAttributes, void *hTemplateFile)
-{
-	return CreateFile(lpFileName, dwDesiredAccess, dwShareMode, lpSecurityAttributes,
-		dwCreationDisposition, dwFlagsAndAttributes, hTemplateFile);
 }
 
 /* BOOL DeviceIoControl(HANDLE, DWORD, LPVOID, DWORD, LPVOID, DWORD, LPDWORD, LPOVERLAPPED);
