@@ -18,6 +18,9 @@ namespace WellaVia.Tests.Data
 
 				Assert.Equal("New Reading List|New Reading List 2", Titles(manager));
 				Assert.True(manager.RenameReadingList(second, "Space"));
+				Assert.True(manager.RenameReadingList(second, "Space"));
+				Assert.True(manager.RenameReadingList(first, "space"));
+				Assert.Equal("space 2|Space", Titles(manager));
 				Assert.True(manager.AddArticleToReadingList(first, 10));
 				Assert.True(manager.AddArticleToReadingList(first, 12));
 				Assert.True(manager.AddArticleToReadingList(second, 13));

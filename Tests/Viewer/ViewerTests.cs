@@ -126,6 +126,20 @@ namespace WellaVia.Tests.Viewer
 		}
 
 		[Fact]
+		public void AnIssueWhoseFileIsMissingFailsToOpen()
+		{
+			using (IssueViewerControl issueViewerControl = new IssueViewerControl())
+			{
+				bool failed = false;
+				issueViewerControl.OpenIssueFailed += delegate { failed = true; };
+				SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+				issueViewerControl.BeginOpenIssue("102");
+				WaitFor(delegate { return failed; });
+				Assert.False(issueViewerControl.IssueIsOpen);
+			}
+		}
+
+		[Fact]
 		public void RotationAndFixedScalesNeedSinglePageModeAndBookletModeFitsTheFrame()
 		{
 			using (IssueViewerControl issueViewerControl = new IssueViewerControl())

@@ -143,7 +143,7 @@ namespace WellaVia.Console
 						{
 							// If the title exists, we generate a new title and regenerate the
 							// indices.
-							if (readingListDescriptor.Title.ToLower() == newTitle.ToLower())
+							if (readingListDescriptor.ReadingListID != readingListID && readingListDescriptor.Title.ToLower() == newTitle.ToLower())
 							{
 								titleFound = true;
 								break;

@@ -404,9 +404,12 @@ namespace WellaVia.Console
 				articlesTableAdapter.FillByIssueID(weltalixDataSet.Articles, asyncTaskOpenIssue.IssueID);
 				
 				// Now, really open the issue file.					
-				djvuControllerComponent.Open (asyncTaskOpenIssue.FileName,
+				if (!djvuControllerComponent.Open (asyncTaskOpenIssue.FileName,
 											  RuntimeInformation.ProductName,
-											  "DJVU_LICENSE_KEY_PLACEHOLDER");
+											  "DJVU_LICENSE_KEY_PLACEHOLDER"))
+				{
+					return false;
+				}
 				
 				// Now that the issue is opened, store its page names, and
 				// determine the type of page each is.
