@@ -115,6 +115,8 @@ namespace WellaVia.Tests.UI
 				button.AnchorPoint = new Point(-50, 10);
 				control.Widgets.Add(button);
 				Assert.Equal(new Point(150, 10), button.Location);
+				// A copy of the collection leaves its widgets in their container.
+				new WidgetCollection(control.Widgets);
 
 				button.AnchorPoint = new Point(5, -30);
 				control.Size = new Size(300, 150);

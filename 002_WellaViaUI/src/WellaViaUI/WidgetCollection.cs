@@ -30,6 +30,7 @@ namespace WellaVia.UI
 		/// <param name="widgetCollection">The WidgetCollection object to copy from.</param>
 		public WidgetCollection(WidgetCollection widgetCollection)
 		{
+			this.widgetContainer = widgetCollection.widgetContainer;
 			AddRange(widgetCollection);
 		}
 		/// <summary>
