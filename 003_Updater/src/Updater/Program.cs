@@ -7,6 +7,7 @@ using System.IO;
 using System.Threading;
 using System.Diagnostics;
 using System.Security.AccessControl;
+using System.Security.Principal;
 
 namespace WellaVia.Updater
 {
@@ -321,7 +322,7 @@ namespace WellaVia.Updater
 				{
 					File.Move(sourceFileName, destinationFileName);
 					FileSecurity fileSecurity = File.GetAccessControl(destinationFileName);
-					fileSecurity.AddAccessRule(new FileSystemAccessRule("Users", FileSystemRights.ReadAndExecute, AccessControlType.Allow));
+					fileSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null), FileSystemRights.ReadAndExecute, AccessControlType.Allow));
 					File.SetAccessControl(destinationFileName, fileSecurity);
 					done = true;
 					return true;
