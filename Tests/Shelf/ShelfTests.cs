@@ -115,7 +115,7 @@ namespace WellaVia.Tests.Shelf
 		/// <summary>
 		/// Runs an action, answering OK, every wait milliseconds, the MessageForms open; returns their messages, "|" separated.
 		/// </summary>
-		private static string Answer(MethodInvoker action, int wait)
+		internal static string Answer(MethodInvoker action, int wait)
 		{
 			List<string> messages = new List<string>();
 			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
@@ -274,6 +274,73 @@ namespace WellaVia.Tests.Shelf
 				Assert.Equal(-1, Field<ListBox>(shelf, "listBoxAuthor").SelectedIndex);
 				Assert.Equal("", Column(shelf, "listBoxBrowseByCategoryArticles", "ArticleID"));
 				Assert.Equal("0 Articles", ArticleCount(shelf));
+
+				Select(shelf, "listBoxAuthor", 1); // Richard Roe
+				Field<SearchColumnControl>(shelf, "searchColumnControlAuthor").SearchText = "e";
+				Assert.Equal("Doe, Jane|Roe, Richard", Column(shelf, "listBoxAuthor", "Author"));
+				Assert.Equal(1, Field<ListBox>(shelf, "listBoxAuthor").SelectedIndex);
+			}
+		}
+
+		[Fact]
+		public void AnEmptiedColumnIsDrawnWithoutARow()
+		{
+			using (Host host = new Host())
+			using (Bitmap bitmap = new Bitmap(100, 20))
+			using (Graphics graphics = Graphics.FromImage(bitmap))
+			{
+				foreach (string column in new string[] { "Author", "Category", "Year", "Issue" })
+				{
+					ListBox listBox = Field<ListBox>(host.Shelf, "listBox" + column);
+					Field<SearchColumnControl>(host.Shelf, "searchColumnControl" + column).SearchText = "999";
+					Assert.Equal(0, listBox.Items.Count);
+
+					// What Windows sends an empty owner-drawn list that has the focus.
+					Call(listBox, "OnDrawItem", new DrawItemEventArgs(graphics, listBox.Font, new Rectangle(0, 0, 100, 20), -1, DrawItemState.Focus));
+				}
+			}
+		}
+
+		[Fact]
+		public void ACoverAskedForWhileAnotherLoadsIsTheOneShown()
+		{
+			string covers = RuntimeInformation.CoversPath;
+			System.IO.Directory.CreateDirectory(covers);
+			try
+			{
+				using (Bitmap cover101 = new Bitmap(30, 40))
+				using (Bitmap cover102 = new Bitmap(50, 60))
+				{
+					cover101.Save(System.IO.Path.Combine(covers, "PB0101_cover_800.jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+					cover102.Save(System.IO.Path.Combine(covers, "PB0102_cover_800.jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+				}
+				using (Host host = new Host())
+				{
+					CoverDisplayControl coverDisplayControl = Field<CoverDisplayControl>(host.Shelf, "coverDisplayControlTOC");
+					coverDisplayControl.IssueDescriptor = new IssueDescriptor(1, "101", "Issue 101");
+					coverDisplayControl.IssueDescriptor = new IssueDescriptor(2, "102", "Issue 102");
+
+					DateTime end = DateTime.Now.AddSeconds(10);
+					while (Field<Bitmap>(coverDisplayControl, "coverBitmap") == null && DateTime.Now < end)
+					{
+						Application.DoEvents();
+						Thread.Sleep(10);
+					}
+					Assert.Equal(new Size(50, 60), Field<Bitmap>(coverDisplayControl, "coverBitmap").Size);
+				}
+			}
+			finally
+			{
+				System.IO.Directory.Delete(covers, true);
+			}
+		}
+
+		[Fact]
+		public void BeforeItLoadsTheShelfListsEachSourceOnce()
+		{
+			using (BrowseSearchShelfControl shelf = new BrowseSearchShelfControl())
+			{
+				Assert.Equal(ReadingLists(Field<ReadingListManagerComponent>(shelf, "readingListManagerComponent")).Count + 1, Field<ListBox>(shelf, "listBoxSources").Items.Count);
 			}
 		}
 

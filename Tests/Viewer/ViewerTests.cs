@@ -2,10 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Mono.Data.Sqlite;
 using WellaVia.Console;
 using WellaVia.Tests.Data;
+using WellaVia.Tests.UI;
 using Xunit;
 
 namespace WellaVia.Tests.Viewer
@@ -65,9 +68,80 @@ namespace WellaVia.Tests.Viewer
 				Assert.Equal(new Size(120, 80), issueManagerComponent.GetPageSize(3));
 				Assert.Equal(Size.Empty, issueManagerComponent.GetPageSize(6));
 
+				Assert.False(issueManagerComponent.BeginOpenIssue("999"));
+				Assert.Equal(1, issueManagerComponent.OpenIssueID);
+				Assert.Equal(5, issueManagerComponent.LastPageIndex);
+
 				issueManagerComponent.CloseIssue();
 				Assert.False(issueManagerComponent.IssueIsOpen);
 				Assert.Null(issueManagerComponent.PageNameForPageIndex(0));
+			}
+		}
+
+		[Fact]
+		public void APageMapWithSpacesAfterItsCommasGivesThePlainPageNames()
+		{
+			SetPageMap101("C1, 1, 2, 3-4, 5, C4");
+			try
+			{
+				using (IssueManagerComponent issueManagerComponent = OpenIssue101())
+				{
+					Assert.Equal("3-4", issueManagerComponent.PageNameForPageIndex(3));
+					Assert.Equal(4, issueManagerComponent.PageIndexForPageName("5"));
+					Assert.Equal(PageType.Spread, issueManagerComponent.GetPageType(3));
+					Assert.Equal(4, issueManagerComponent.MaximumPageNumber());
+				}
+			}
+			finally
+			{
+				SetPageMap101(ArchiveFixture.ISSUE_101_PAGE_MAP);
+			}
+		}
+
+		private static void SetPageMap101(string pageMap)
+		{
+			using (SqliteConnection connection = new SqliteConnection(RuntimeInformation.ConnectionString))
+			using (SqliteCommand command = new SqliteCommand("UPDATE Issues SET PageMap = @pageMap WHERE IssueID = 1", connection))
+			{
+				connection.Open();
+				command.Parameters.AddWithValue("@pageMap", pageMap);
+				command.ExecuteNonQuery();
+			}
+		}
+
+		[Fact]
+		public void APageNumberClickedInTheScrollingPageListGoesToThatPage()
+		{
+			List<string> pageNumbers = new List<string>();
+			for (int i = 1; i <= 40; i++)
+			{
+				pageNumbers.Add(i.ToString());
+			}
+			WeltalixDataSet.ArticlesDataTable articles = new WeltalixDataSet.ArticlesDataTable();
+			articles.Rows.Add(10L, 1L, "Moon Rockets", null, String.Join(",", pageNumbers.ToArray()));
+
+			using (TestMasterControl control = new TestMasterControl())
+			{
+				ArticleNavigatorWidget articleNavigatorWidget = new ArticleNavigatorWidget();
+				articleNavigatorWidget.PreviousPageEnabledBitmap = GradientImages.PreviousArticlePageEnabled;
+				articleNavigatorWidget.NextPageEnabledBitmap = GradientImages.NextArticlePageEnabled;
+				articleNavigatorWidget.Font = control.Font;
+				articleNavigatorWidget.Size = new Size(300, 24);
+				control.Size = new Size(300, 24);
+				control.Widgets.Add(articleNavigatorWidget);
+				articleNavigatorWidget.ArticleManager = new ArticleManager(articles[0]);
+				articleNavigatorWidget.SetCurrentPages("1", null);
+				List<string> navigated = new List<string>();
+				articleNavigatorWidget.ArticleNavigate += delegate(object sender, ArticleNavigateEventArgs e) { navigated.Add(e.PageNumber); };
+				control.PaintedColorAt(0, 0);
+
+				// Page 3 where it is drawn: its place in the page list, shifted into the list's viewport.
+				Rectangle viewport = (Rectangle)typeof(ArticleNavigatorWidget).GetField("scrollingPageNumbersViewportRectangle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(articleNavigatorWidget);
+				Rectangle page3 = ((Rectangle[])typeof(ArticleNavigatorWidget).GetField("pageNumberRectangles", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(articleNavigatorWidget))[2];
+				Assert.False(viewport.IsEmpty);
+				control.Press(viewport.X + page3.X + page3.Width / 2, 12);
+
+				Assert.Equal(new string[] { "3" }, navigated.ToArray());
 			}
 		}
 

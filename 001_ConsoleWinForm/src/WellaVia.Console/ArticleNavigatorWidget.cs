@@ -239,7 +239,7 @@ namespace WellaVia.Console
 				{
 					Point	mouseLocation	= e.Location;
 
-					mouseLocation.Offset(scrollingPageNumbersViewportRectangle.X + scrollingPageNumberOffset, 0);
+					mouseLocation.Offset(-(scrollingPageNumbersViewportRectangle.X + scrollingPageNumberOffset), 0);
 
 					for (int i = 0; i < pageNumberRectangles.Length; i++)
 					{

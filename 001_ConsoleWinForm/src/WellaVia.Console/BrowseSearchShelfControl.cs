@@ -92,8 +92,8 @@ namespace WellaVia.Console
             if (editingReadingList)
             {
                 this.Capture = false;
-                textBoxEditReadingList.Visible = false;
                 editingReadingList = false;
+                textBoxEditReadingList.Visible = false;
                 editSourcesEntryReadingList = null;
                 listBoxSources.Invalidate();
             }
@@ -262,6 +262,11 @@ namespace WellaVia.Console
                 }
             }
 
+            if (e.Index == -1)
+            {
+                return;
+            }
+
             DataRowView drv = listBoxAuthor.Items[e.Index] as DataRowView;
             if (drv != null)
             {
@@ -346,6 +351,11 @@ namespace WellaVia.Console
                 }
             }
 
+            if (e.Index == -1)
+            {
+                return;
+            }
+
             DataRowView drv = listBoxCategory.Items[e.Index] as DataRowView;
             if (drv != null)
             {
@@ -422,6 +432,11 @@ namespace WellaVia.Console
                 }
             }
 
+            if (e.Index == -1)
+            {
+                return;
+            }
+
             DataRowView drv = listBoxYear.Items[e.Index] as DataRowView;
             if (drv != null)
             {
@@ -492,6 +507,11 @@ namespace WellaVia.Console
                 {
                     e.Graphics.FillRectangle(stripeBrush, e.Bounds);
                 }
+            }
+
+            if (e.Index == -1)
+            {
+                return;
             }
 
             DataRowView drv = listBoxIssue.Items[e.Index] as DataRowView;

@@ -223,19 +223,21 @@ namespace WellaVia.Console
 
 			set
 			{
-				prefetchEnabled = true;
+				prefetchEnabled = value;
 			}
 		}
 
 		public bool BeginOpenIssue(string issueNumber)
 		{
 			// We have to find the issueID for this issue number first.
-			this.issuesTableAdapter.FillByIssueNumber(this.weltalixDataSet.Issues, issueNumber);
-			if (weltalixDataSet.Issues.Count == 0)
+			// Into a table of its own: the open issue's row stays in weltalixDataSet.Issues.
+			WeltalixDataSet.IssuesDataTable issuesDataTable = new WeltalixDataSet.IssuesDataTable();
+			this.issuesTableAdapter.FillByIssueNumber(issuesDataTable, issueNumber);
+			if (issuesDataTable.Count == 0)
 			{
 				return false;
 			}
-			return BeginOpenIssue(weltalixDataSet.Issues[0].IssueID);
+			return BeginOpenIssue(issuesDataTable[0].IssueID);
 		}
 		
 		public bool BeginOpenIssue(long issueID)
@@ -425,7 +427,7 @@ namespace WellaVia.Console
 					// If we have commas, we have a list of page names
 					if (upperPageMap.Contains(","))
 					{
-						pageNameArray = openIssuesRow.PageMap.Split(new char[]{','});
+						pageNameArray = upperPageMap.Split(new char[]{','});
 					}
 					else	// We just have one page to set up
 					{

@@ -80,6 +80,7 @@ namespace WellaVia.Console
                 listBoxIssue.BeginUpdate();
                 issuesTableAdapter.ExecuteQuery(weltalixDataSetBrowseByCategory.Issues);
                 listBoxIssue.SelectedIndex = -1;
+                ClearListBoxSelection(listBoxIssue);
 
                 if (issueID != -1)
                 {
@@ -92,7 +93,6 @@ namespace WellaVia.Console
                     }
                 }
 
-                ClearListBoxSelection(listBoxIssue);
                 listBoxIssue.EndUpdate();
                 browseByCategoryResetInProgress = false;
                 listBoxIssue.Invalidate();

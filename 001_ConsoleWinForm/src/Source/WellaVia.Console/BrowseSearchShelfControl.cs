@@ -22,6 +22,8 @@ namespace WellaVia.Console
       UpdateDVDSources();
       UpdateReadingListSources();
       listBoxSources.BeginUpdate();
+      sourcesEntryList.Clear();
+      listBoxSources.Items.Clear();
       sourcesEntryList.Add(sourcesEntryCompleteCollection);
       if (sourcesEntryDVDList.Count != 0)
       {
@@ -495,6 +497,7 @@ namespace WellaVia.Console
         listBoxAuthor.BeginUpdate();
         authorsTableAdapter.ExecuteQuery(weltalixDataSetBrowseByCategory.Authors);
         listBoxAuthor.SelectedIndex = -1;
+        ClearListBoxSelection(listBoxAuthor);
         if (authorID != -1L)
         {
           for (int index = 0; listBoxAuthor.SelectedIndex == -1 && index < weltalixDataSetBrowseByCategory.Authors.Count; index++)
@@ -505,7 +508,6 @@ namespace WellaVia.Console
             }
           }
         }
-        ClearListBoxSelection(listBoxAuthor);
         listBoxAuthor.EndUpdate();
         browseByCategoryResetInProgress = false;
         listBoxAuthor.Invalidate();
@@ -546,6 +548,7 @@ namespace WellaVia.Console
         listBoxCategory.BeginUpdate();
         categoriesTableAdapter.ExecuteQuery(weltalixDataSetBrowseByCategory.Categories);
         listBoxCategory.SelectedIndex = -1;
+        ClearListBoxSelection(listBoxCategory);
         if (categoryID != -1L)
         {
           for (int index = 0; listBoxCategory.SelectedIndex == -1 && index < weltalixDataSetBrowseByCategory.Categories.Count; index++)
@@ -556,7 +559,6 @@ namespace WellaVia.Console
             }
           }
         }
-        ClearListBoxSelection(listBoxCategory);
         listBoxCategory.EndUpdate();
         browseByCategoryResetInProgress = false;
         listBoxCategory.Invalidate();
@@ -597,6 +599,7 @@ namespace WellaVia.Console
         listBoxYear.BeginUpdate();
         yearsTableAdapter.ExecuteQuery(weltalixDataSetBrowseByCategory.Years);
         listBoxYear.SelectedIndex = -1;
+        ClearListBoxSelection(listBoxYear);
         if (selectedYear != -1L)
         {
           for (int index = 0; listBoxYear.SelectedIndex == -1 && index < weltalixDataSetBrowseByCategory.Years.Count; index++)
@@ -607,7 +610,6 @@ namespace WellaVia.Console
             }
           }
         }
-        ClearListBoxSelection(listBoxYear);
         listBoxYear.EndUpdate();
         browseByCategoryResetInProgress = false;
         listBoxYear.Invalidate();

@@ -115,7 +115,11 @@ namespace WellaVia.Console
                     return;
                 }
                 this.textDisplayWidgetTitle.DisplayText = this.issueDescriptor.Title.Replace("\r\n", " - ");
-                this.backgroundWorkerLoadCover.RunWorkerAsync();
+                // A cover still loading is followed by this one's when it completes.
+                if (!this.backgroundWorkerLoadCover.IsBusy)
+                {
+                    this.backgroundWorkerLoadCover.RunWorkerAsync();
+                }
             }
         }
 
@@ -252,6 +256,7 @@ namespace WellaVia.Console
 
         private void backgroundWorkerLoadCover_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
+            e.Result = this.issueDescriptor;
             if (this.loadedCoverBitmap != null)
             {
                 this.loadedCoverBitmap.Dispose();
@@ -275,6 +280,14 @@ namespace WellaVia.Console
 
         private void backgroundWorkerLoadCover_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Result != this.issueDescriptor)
+            {
+                if (this.issueDescriptor != null)
+                {
+                    this.backgroundWorkerLoadCover.RunWorkerAsync();
+                }
+                return;
+            }
             this.coverBitmap = this.loadedCoverBitmap;
             this.Invalidate();
         }

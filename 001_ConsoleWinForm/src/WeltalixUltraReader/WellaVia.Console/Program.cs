@@ -80,8 +80,10 @@ namespace WellaVia.Console
                     MainForm mainForm = new MainForm(allowCheckForUpdates, hardDiskMode);
                     Application.Run(mainForm);
                 }
-                catch (Exception)
+                catch (Exception exception)
                 {
+                    MessageForm.Show(null, "WellaVia", exception.Message, MessageFormIcon.Error, MessageFormButtons.OK);
+                    Environment.ExitCode = 1;
                 }
             }
         }
