@@ -112,7 +112,7 @@ namespace WellaVia.Tests.Data
 
 		private static string Schema(string fileName, [CallerFilePath] string sourcePath = null)
 		{
-			return File.ReadAllText(Path.Combine(Path.GetDirectoryName(sourcePath), "../../001_ConsoleWinForm/Database/" + fileName));
+			return File.ReadAllText(Path.Combine(Path.GetDirectoryName(sourcePath), "../../WellaVia.Console/Database/" + fileName));
 		}
 
 		/// <summary>

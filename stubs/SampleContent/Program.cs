@@ -4,7 +4,7 @@
 // Usage: mono bin/SampleContent.exe <installFolder>
 //
 // Fills the install folder with a small sample archive, the way RuntimeInformation reads it:
-//   Database/Elvivia.db      the shipped schema (001_ConsoleWinForm/Database/Elvivia.sql) and the sample table below;
+//   Database/Elvivia.db      the shipped schema (WellaVia.Console/Database/Elvivia.sql) and the sample table below;
 //   Database/ReadingList.db  the shipped schema (ReadingList.sql), empty;
 //   Issues/<IssueName>       one multi-page DjVu per issue (ImageMagick page images, c44, djvm), one file page per PageMap entry;
 //   Covers/PB..._cover_800.jpg and Thumbnails/PB..._cover_thumbnail.jpg, from each issue's first page;
@@ -141,7 +141,7 @@ namespace WellaVia.SampleContent
 		public Program(string installFolder)
 		{
 			this.installFolder = Path.GetFullPath(installFolder);
-			this.schemaFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../001_ConsoleWinForm/Database"));
+			this.schemaFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../WellaVia.Console/Database"));
 			this.temporaryFolder = Path.Combine(Path.GetTempPath(), "SampleContent" + Guid.NewGuid().ToString("N"));
 		}
 		#endregion
@@ -236,7 +236,7 @@ namespace WellaVia.SampleContent
 
 			if (!File.Exists(schemaFile))
 			{
-				throw new ApplicationException(String.Format("the schema {0} is missing (SampleContent.exe reads it from <exe folder>/../001_ConsoleWinForm/Database)", schemaFile));
+				throw new ApplicationException(String.Format("the schema {0} is missing (SampleContent.exe reads it from <exe folder>/../WellaVia.Console/Database)", schemaFile));
 			}
 
 			File.Delete(databaseFile);

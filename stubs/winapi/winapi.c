@@ -9,7 +9,7 @@
  * program imports and calls, with C signatures matching the C# declarations,
  * and answers the way Windows does on a machine that has no window to restore
  * and no disc in the drive.  WellaVia.Console.exe.config (from
- * 001_ConsoleWinForm/App.config) maps "user32.dll", "Kernel32.dll",
+ * WellaVia.Console/App.config) maps "user32.dll", "Kernel32.dll",
  * "kernel32.dll", "kernel32" and "gdi32.dll" to this library with <dllmap>.
  *
  * Build:  gcc -shared -fPIC -O2 -o libwellavia-winapi.so winapi.c
