@@ -38,7 +38,7 @@ namespace WellaVia.Console
         public static extern int GetPageCount();
 
         [DllImport("WellaVia.DJVU.dll")]
-        public static extern bool LoadPages(int count, [In, Out] int[] array, bool optimzie);
+        public static extern bool LoadPages(int count, [In, Out] int[] array, bool optimize);
 
         [DllImport("WellaVia.DJVU.dll")]
         public static extern bool GetPageSize(int pageIndex, ref SIZE size);
@@ -50,7 +50,7 @@ namespace WellaVia.Console
         public static extern bool GetPageDPI(int pageIndex, ref int DPI);
 
         [DllImport("WellaVia.DJVU.dll")]
-        public static extern bool GetPageBitmapData(int pageIndex, int width, int height, int rotation, IntPtr d);
+        public static extern bool GetPageBitmapData(int pageIndex, int width, int height, int rotation, IntPtr bitmapData);
 
         private IContainer components;
         private BackgroundWorker backgroundWorkerPageLoader;

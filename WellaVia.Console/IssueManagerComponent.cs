@@ -527,15 +527,15 @@ namespace WellaVia.Console
 			{
 				return 1;
 			}
-			string[] starEnd = pageName.Split(new char[] {'-'});
-			if ((starEnd.Length == 2)
-				&& Utility.IsNumeric(starEnd[0])
-				&& Utility.IsNumeric(starEnd[1]))
+			string[] startEnd = pageName.Split(new char[] {'-'});
+			if ((startEnd.Length == 2)
+				&& Utility.IsNumeric(startEnd[0])
+				&& Utility.IsNumeric(startEnd[1]))
 			{
 				try
 				{
-					int pageStart = Int32.Parse(starEnd[0]);
-					int pageEnd = Int32.Parse(starEnd[1]);
+					int pageStart = Int32.Parse(startEnd[0]);
+					int pageEnd = Int32.Parse(startEnd[1]);
 	
 					return Math.Max(1, pageEnd - pageStart) + 1;
 				}

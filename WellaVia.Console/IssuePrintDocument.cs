@@ -156,10 +156,10 @@ namespace WellaVia.Console
             originY = (int)((double)originY * 100.0 / (double)e.Graphics.DpiY);
 
 
-            Rectangle boundsF = e.PageBounds;
-            boundsF.Inflate(-25, -25);
-            boundsF.Offset(-originX, -originY);
-            return boundsF;
+            Rectangle bounds = e.PageBounds;
+            bounds.Inflate(-25, -25);
+            bounds.Offset(-originX, -originY);
+            return bounds;
         }
     }
 }

@@ -912,7 +912,7 @@ namespace WellaVia.Console {
 			if(issueManagerComponent.OpenIssueID != -1) {
 
 				try {
-					PrintDocument pDoc;
+					IssuePrintDocument pDoc;
 
 					int actPStart = CurrentPageIndex;
 					int actPEnd = CurrentPageIndex;
@@ -986,11 +986,11 @@ namespace WellaVia.Console {
 								int actIndexStart = issueManagerComponent.PageIndexForPageName(pageStart);
 								int actIndexEnd = issueManagerComponent.PageIndexForPageName(pageEnd);
 
-								((IssuePrintDocument)pDoc).PageStart = actIndexStart;
-								((IssuePrintDocument)pDoc).PageEnd = actIndexEnd;
+								pDoc.PageStart = actIndexStart;
+								pDoc.PageEnd = actIndexEnd;
 
 								// NOTE: Correct page index, not necessary for range
-								((IssuePrintDocument)pDoc).PageIndex = actIndexStart;
+								pDoc.PageIndex = actIndexStart;
 							
 								// NOTE: Everything now is off, just to get the print range control to start at the page being viewed, 
 								// had to reverse the page range after the fact.

@@ -81,12 +81,12 @@ namespace WellaVia.Console
         /// <summary>
         /// Initializes a new instance of the <see cref="Page"/> class.
         /// </summary>
-        public Page(IssueManagerComponent issueManagerComponent, int pageIndex, IssueViewerRotation issueViewerRotation, IssueViewerScale pageViewerScale)
+        public Page(IssueManagerComponent issueManagerComponent, int pageIndex, IssueViewerRotation issueViewerRotation, IssueViewerScale issueViewerScale)
         {
             this.issueManagerComponent = issueManagerComponent;
             this.pageIndex = pageIndex;
             this.issueViewerRotation = issueViewerRotation;
-            this.issueViewerScale = pageViewerScale;
+            this.issueViewerScale = issueViewerScale;
         }
 
         /// <summary>
@@ -341,14 +341,14 @@ namespace WellaVia.Console
 
                     if (paintShadow)
                     {
-                        graphics.DrawImageUnscaled(bitmapPageShadowTopRight, this.graphicFrame.Right, this.graphicFrame.Top); ;
+                        graphics.DrawImageUnscaled(bitmapPageShadowTopRight, this.graphicFrame.Right, this.graphicFrame.Top);
                         int bottomRightOffset = bitmapPageShadowBottomRight.Height / 2;
                         int shadowBottom = this.graphicFrame.Bottom - bottomRightOffset;
                         int i = this.graphicFrame.Top + bitmapPageShadowTopRight.Height;
                         while (i < shadowBottom)
                         {
                             int height = Math.Min(shadowBottom - i, bitmapPageShadowRightFill.Height);
-                            graphics.DrawImage(bitmapPageShadowRightFill, new Rectangle(this.graphicFrame.Right, i, (int)bitmapPageShadowRightFill.Width, height), new Rectangle(0, 0, (int)bitmapPageShadowRightFill.Width, height), GraphicsUnit.Pixel);
+                            graphics.DrawImage(bitmapPageShadowRightFill, new Rectangle(this.graphicFrame.Right, i, bitmapPageShadowRightFill.Width, height), new Rectangle(0, 0, bitmapPageShadowRightFill.Width, height), GraphicsUnit.Pixel);
                             i += height;
                         }
                         graphics.DrawImageUnscaled(bitmapPageShadowBottomRight, this.graphicFrame.Right - bottomRightOffset, this.graphicFrame.Bottom - bottomRightOffset);
@@ -400,14 +400,14 @@ namespace WellaVia.Console
                     }
                     if (paintShadow)
                     {
-                        graphics.DrawImageUnscaled(bitmapPageShadowTopRight, this.graphicFrame.Right, this.graphicFrame.Top); ;
+                        graphics.DrawImageUnscaled(bitmapPageShadowTopRight, this.graphicFrame.Right, this.graphicFrame.Top);
                         int bottomRightOffset = bitmapPageShadowBottomRight.Height / 2;
                         int shadowBottom = this.graphicFrame.Bottom - bottomRightOffset;
                         int i = this.graphicFrame.Top + bitmapPageShadowTopRight.Height;
                         while (i < shadowBottom)
                         {
                             int height = Math.Min(shadowBottom - i, bitmapPageShadowRightFill.Height);
-                            graphics.DrawImage(bitmapPageShadowRightFill, new Rectangle(this.graphicFrame.Right, i, (int)bitmapPageShadowRightFill.Width, height), new Rectangle(0, 0, (int)bitmapPageShadowRightFill.Width, height), GraphicsUnit.Pixel);
+                            graphics.DrawImage(bitmapPageShadowRightFill, new Rectangle(this.graphicFrame.Right, i, bitmapPageShadowRightFill.Width, height), new Rectangle(0, 0, bitmapPageShadowRightFill.Width, height), GraphicsUnit.Pixel);
                             i += height;
                         }
                         graphics.DrawImageUnscaled(bitmapPageShadowBottomRight, this.graphicFrame.Right - bottomRightOffset, this.graphicFrame.Bottom - bottomRightOffset);
@@ -612,7 +612,7 @@ namespace WellaVia.Console
                     {
                         int height=frameRectangle.Height;
                         double imageScale = (double)size.Width / (double)size.Height;
-                        int width = (int)((double)imageScale * height);
+                        int width = (int)(imageScale * height);
                         int x = frameRectangle.X;
                         int y = frameRectangle.Y;
                         if (frameRectangle.Height > height)
@@ -621,7 +621,7 @@ namespace WellaVia.Console
                         }
                         if (frameRectangle.Width > width)
                         {
-                            x += (int)(((double)(float)frameRectangle.Width - (double)width) * 0.5);
+                            x += (int)(((double)frameRectangle.Width - (double)width) * 0.5);
                         }
                         this.graphicFrame = new Rectangle(x, y, width, height);
                     }
@@ -630,7 +630,7 @@ namespace WellaVia.Console
                     {
                         int width = frameRectangle.Size.Width;
                         double imageScale = (double)size.Height / (double)size.Width;
-                        int height = (int)((double)imageScale * width);
+                        int height = (int)(imageScale * width);
                         int x = frameRectangle.X;
                         int y = frameRectangle.Y;
                         if (frameRectangle.Height > height)
@@ -639,7 +639,7 @@ namespace WellaVia.Console
                         }
                         if (frameRectangle.Width > width)
                         {
-                            x += (int)(((double)(float)frameRectangle.Width - (double)width) * 0.5);
+                            x += (int)(((double)frameRectangle.Width - (double)width) * 0.5);
                         }
                         this.graphicFrame = new Rectangle(x, y, width, height);
                     }
@@ -653,19 +653,19 @@ namespace WellaVia.Console
                     {
                         double issueViewerScaleFactor = this.GetIssueViewerScaleFactor();
                         double dpiScaleFactor = 400;
-                        int width = (int)((double)size.Height / (double)dpiScaleFactor * (issueViewerScaleFactor * (double)this.dpiY));
-                        int height = (int)((double)size.Width / (double)dpiScaleFactor * (issueViewerScaleFactor * (double)this.dpiX));
+                        int height = (int)((double)size.Height / dpiScaleFactor * (issueViewerScaleFactor * this.dpiY));
+                        int width = (int)((double)size.Width / dpiScaleFactor * (issueViewerScaleFactor * this.dpiX));
                         int x = frameRectangle.X;
                         int y = frameRectangle.Y;
-                        if (frameRectangle.Height > width)
+                        if (frameRectangle.Height > height)
                         {
-                            y += (int)(((double)frameRectangle.Height - (double)width) * 0.5);
+                            y += (int)(((double)frameRectangle.Height - (double)height) * 0.5);
                         }
-                        if (frameRectangle.Width > height)
+                        if (frameRectangle.Width > width)
                         {
-                            x += (int)(((double)frameRectangle.Width - (double)height) * 0.5);
+                            x += (int)(((double)frameRectangle.Width - (double)width) * 0.5);
                         }
-                        this.graphicFrame = new Rectangle(x, y, height, width);
+                        this.graphicFrame = new Rectangle(x, y, width, height);
                     }
                     break;
             }
@@ -751,18 +751,18 @@ namespace WellaVia.Console
         /// <summary>
         /// Centres the rectangle for size.
         /// </summary>
-        /// <param name="f">The f.</param>
-        /// <param name="s">The s.</param>
+        /// <param name="frame">The frame.</param>
+        /// <param name="size">The size.</param>
         /// <returns></returns>
-        private Rectangle CenterRectangleForSize(Rectangle f, Size s)
+        private Rectangle CenterRectangleForSize(Rectangle frame, Size size)
         {
             int left;
             int top;
-            left = f.Location.X;
-            top = f.Location.Y;
-            left = left + (int)(((double)f.Size.Width - (double)s.Width) * 0.5);
-            top = top + (int)(((double)f.Size.Height - (double)s.Height) * 0.5);
-            return new Rectangle(left, top, (int)s.Width, (int)s.Height);
+            left = frame.Location.X;
+            top = frame.Location.Y;
+            left = left + (int)(((double)frame.Size.Width - (double)size.Width) * 0.5);
+            top = top + (int)(((double)frame.Size.Height - (double)size.Height) * 0.5);
+            return new Rectangle(left, top, size.Width, size.Height);
         }
 
         /// <summary>
@@ -774,12 +774,12 @@ namespace WellaVia.Console
         /// <returns></returns>
         private Rectangle FitSizeToFrame(Rectangle frameRectangle, Size pageSize, bool zoom)
         {
-            bool flag = true;
+            bool scaleToCell = true;
             if (pageSize.Width <= frameRectangle.Size.Width && pageSize.Height <= frameRectangle.Size.Height)
             {
-                flag = zoom;
+                scaleToCell = zoom;
             }
-            if (flag)
+            if (scaleToCell)
             {
                 pageSize = ScaleSizeToCellSize(pageSize, frameRectangle.Size);
             }

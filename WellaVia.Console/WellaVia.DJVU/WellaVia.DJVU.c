@@ -2,7 +2,7 @@
  * WellaVia.DJVU.c -- the product's own DjVu page library ("WellaVia.DJVU.dll"),
  * written in C on top of DjVuLibre's ddjvuapi.
  *
- * It exports the eight functions that WellaVia.Rip's DJVUControllerComponent
+ * It exports the eight functions that WellaVia.Console's DJVUControllerComponent
  * P/Invokes: OpenDocument, CloseDocument, GetPageCount, LoadPages,
  * GetPageSize, GetPageGamma, GetPageDPI and GetPageBitmapData.
  * One document is open at a time; page indexes are 0-based; C# bool is
@@ -201,9 +201,9 @@ EXPORT int GetPageGamma(int pageIndex, double *gamma)
 }
 
 /* Render the whole page, turned clockwise by 0, 90 or 270 degrees (other
-   values are taken as 0), scaled to width x height, into d as rows of
+   values are taken as 0), scaled to width x height, into bitmapData as rows of
    width*4 bytes, pixel bytes B,G,R,unused (Format32bppRgb). */
-EXPORT int GetPageBitmapData(int pageIndex, int width, int height, int rotation, void *d)
+EXPORT int GetPageBitmapData(int pageIndex, int width, int height, int rotation, void *bitmapData)
 {
     static const unsigned int masks[4] = { 0x00ff0000, 0x0000ff00, 0x000000ff, 0xff000000 };
     ddjvu_page_t *page;
@@ -211,7 +211,7 @@ EXPORT int GetPageBitmapData(int pageIndex, int width, int height, int rotation,
     ddjvu_rect_t rect;
     int ccw, ok = 0;
 
-    if (width <= 0 || height <= 0 || d == NULL)
+    if (width <= 0 || height <= 0 || bitmapData == NULL)
         return 0;
 
     /* ddjvu rotations are counter-clockwise: 90 cw = 270 ccw. */
@@ -237,8 +237,8 @@ EXPORT int GetPageBitmapData(int pageIndex, int width, int height, int rotation,
             rect.w = (unsigned int)width;
             rect.h = (unsigned int)height;
             if (!ddjvu_page_render(page, DDJVU_RENDER_COLOR, &rect, &rect, fmt,
-                                   (unsigned long)width * 4, (char *)d))
-                memset(d, 0xff, (size_t)width * 4 * (size_t)height);
+                                   (unsigned long)width * 4, (char *)bitmapData))
+                memset(bitmapData, 0xff, (size_t)width * 4 * (size_t)height);
             ddjvu_format_release(fmt);
             ok = 1;
         }
