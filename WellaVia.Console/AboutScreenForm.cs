@@ -33,7 +33,7 @@ namespace WellaVia.Console
 		/// <param name="e"></param>
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{
-			if (e.KeyChar == Convert.ToChar(27) || e.KeyChar == Convert.ToChar(13))
+			if (e.KeyChar == Convert.ToChar(Keys.Escape) || e.KeyChar == Convert.ToChar(Keys.Enter))
 			{
 				e.Handled = true;
 				this.DialogResult = DialogResult.OK;

@@ -2,7 +2,7 @@ using System;
 
 namespace WellaVia.Console
 {
-    #region CheckForNewResult
+    #region CheckForUpdatesResult
     public enum CheckForUpdatesResult
     {
         NoPrivileges,

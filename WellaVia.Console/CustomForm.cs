@@ -78,21 +78,21 @@ namespace WellaVia.Console
 				e.Graphics.DrawImage(this.bitmapLeftTile, new Rectangle(0, drawY, this.bitmapLeftTile.Width, drawHeight), new Rectangle(0, 0, this.bitmapLeftTile.Width, drawHeight), GraphicsUnit.Pixel);
 			}
 
-			int bottomMarginYY = this.Height - this.bitmapBottomRightCorner.Height;
+			int rightTileBottomMarginY = this.Height - this.bitmapBottomRightCorner.Height;
 
-			for (int topDrawY = this.bitmapTopRightCorner.Height; topDrawY < bottomMarginYY; topDrawY += this.bitmapRightTile.Height)
+			for (int drawY = this.bitmapTopRightCorner.Height; drawY < rightTileBottomMarginY; drawY += this.bitmapRightTile.Height)
 			{
-				int drawHeight = Math.Min(this.bitmapRightTile.Height, bottomMarginYY - topDrawY);
-				e.Graphics.DrawImage(this.bitmapRightTile, new Rectangle(this.Width - this.bitmapRightTile.Width, topDrawY, this.bitmapRightTile.Width, drawHeight), new Rectangle(0, 0, this.bitmapRightTile.Width, drawHeight), GraphicsUnit.Pixel);
+				int drawHeight = Math.Min(this.bitmapRightTile.Height, rightTileBottomMarginY - drawY);
+				e.Graphics.DrawImage(this.bitmapRightTile, new Rectangle(this.Width - this.bitmapRightTile.Width, drawY, this.bitmapRightTile.Width, drawHeight), new Rectangle(0, 0, this.bitmapRightTile.Width, drawHeight), GraphicsUnit.Pixel);
 			}
 
 			e.Graphics.DrawImageUnscaled(this.bitmapBottomLeftCorner, 0, this.Height - this.bitmapBottomLeftCorner.Height);
 
-			int rightMarginXX = this.Width - this.bitmapBottomRightCorner.Width;
+			int bottomTileRightMarginX = this.Width - this.bitmapBottomRightCorner.Width;
 
-			for (int drawX = this.bitmapBottomLeftCorner.Width; drawX < rightMarginXX; drawX += this.bitmapBottomTile.Width)
+			for (int drawX = this.bitmapBottomLeftCorner.Width; drawX < bottomTileRightMarginX; drawX += this.bitmapBottomTile.Width)
 			{
-				int drawWidth = Math.Min(this.bitmapBottomTile.Width, rightMarginXX - drawX);
+				int drawWidth = Math.Min(this.bitmapBottomTile.Width, bottomTileRightMarginX - drawX);
 				e.Graphics.DrawImage(this.bitmapBottomTile, new Rectangle(drawX, this.Height - this.bitmapBottomTile.Height, drawWidth, this.bitmapBottomTile.Height), new Rectangle(0, 0, drawWidth, this.bitmapBottomTile.Height), GraphicsUnit.Pixel);
 			}
 

@@ -32,7 +32,7 @@ namespace WellaVia.Console
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Timer timerLookForDisk;
 
-        internal InsertDiskForm(string title, string diskDisplayLabel, string[] volumeLabels)
+        internal InsertDiskForm(string title, string diskDisplayTitle, string[] volumeLabels)
         {
             InitializeComponent();
             boldFont = new Font(Font, FontStyle.Bold);
@@ -45,7 +45,7 @@ namespace WellaVia.Console
             this.bottomInset = this.bitmapBottomTile.Height;
 
             this.title = "WellaVia - " + title;
-            this.diskDisplayTitle = diskDisplayLabel;
+            this.diskDisplayTitle = diskDisplayTitle;
             this.volumeLabels = volumeLabels;
 
             this.bitmapButtonWidgetCancel = new BitmapButtonWidget();
@@ -98,12 +98,12 @@ namespace WellaVia.Console
 
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(27))
+            if (e.KeyChar == Convert.ToChar(Keys.Escape))
             {
                 e.Handled = true;
                 DialogResult = DialogResult.Cancel;
             }
-            else if (e.KeyChar == Convert.ToChar(13))
+            else if (e.KeyChar == Convert.ToChar(Keys.Enter))
             {
                 e.Handled = true;
                 DialogResult = DialogResult.Cancel;
@@ -125,43 +125,43 @@ namespace WellaVia.Console
 
             e.Graphics.DrawImageUnscaled(this.bitmapTopLeftCorner, 0, 0);
 
-            int num = base.Width - this.bitmapTopRightCorner.Width;
-            int num2 = this.bitmapTopLeftCorner.Width;
-            while (num2 < num)
+            int topTileRightLimit = base.Width - this.bitmapTopRightCorner.Width;
+            int topTileX = this.bitmapTopLeftCorner.Width;
+            while (topTileX < topTileRightLimit)
             {
-                int num3 = Math.Min(this.bitmapTopTile.Width, num - num2);
-                e.Graphics.DrawImage(this.bitmapTopTile, new Rectangle(num2, 0, num3, this.bitmapTopTile.Height), new Rectangle(0, 0, num3, this.bitmapTopTile.Height), GraphicsUnit.Pixel);
-                num2 += this.bitmapTopTile.Width;
+                int topTileWidth = Math.Min(this.bitmapTopTile.Width, topTileRightLimit - topTileX);
+                e.Graphics.DrawImage(this.bitmapTopTile, new Rectangle(topTileX, 0, topTileWidth, this.bitmapTopTile.Height), new Rectangle(0, 0, topTileWidth, this.bitmapTopTile.Height), GraphicsUnit.Pixel);
+                topTileX += this.bitmapTopTile.Width;
             }
             e.Graphics.DrawImageUnscaled(this.bitmapTopRightCorner, base.Width - this.bitmapTopRightCorner.Width, 0);
 
-            int num4 = base.Height - this.bitmapBottomLeftCorner.Height;
-            int num5 = this.bitmapTopLeftCorner.Height;
-            while (num5 < num4)
+            int leftTileBottomLimit = base.Height - this.bitmapBottomLeftCorner.Height;
+            int leftTileY = this.bitmapTopLeftCorner.Height;
+            while (leftTileY < leftTileBottomLimit)
             {
-                int num6 = Math.Min(this.bitmapLeftTile.Height, num4 - num5);
-                e.Graphics.DrawImage(this.bitmapLeftTile, new Rectangle(0, num5, this.bitmapLeftTile.Width, num6), new Rectangle(0, 0, this.bitmapLeftTile.Width, num6), GraphicsUnit.Pixel);
-                num5 += this.bitmapLeftTile.Height;
+                int leftTileHeight = Math.Min(this.bitmapLeftTile.Height, leftTileBottomLimit - leftTileY);
+                e.Graphics.DrawImage(this.bitmapLeftTile, new Rectangle(0, leftTileY, this.bitmapLeftTile.Width, leftTileHeight), new Rectangle(0, 0, this.bitmapLeftTile.Width, leftTileHeight), GraphicsUnit.Pixel);
+                leftTileY += this.bitmapLeftTile.Height;
             }
 
-            int num7 = base.Height - this.bitmapBottomRightCorner.Height;
-            int num8 = this.bitmapTopRightCorner.Height;
-            while (num8 < num7)
+            int rightTileBottomLimit = base.Height - this.bitmapBottomRightCorner.Height;
+            int rightTileY = this.bitmapTopRightCorner.Height;
+            while (rightTileY < rightTileBottomLimit)
             {
-                int num9 = Math.Min(this.bitmapRightTile.Height, num7 - num8);
-                e.Graphics.DrawImage(this.bitmapRightTile, new Rectangle(base.Width - this.bitmapRightTile.Width, num8, this.bitmapRightTile.Width, num9), new Rectangle(0, 0, this.bitmapRightTile.Width, num9), GraphicsUnit.Pixel);
-                num8 += this.bitmapRightTile.Height;
+                int rightTileHeight = Math.Min(this.bitmapRightTile.Height, rightTileBottomLimit - rightTileY);
+                e.Graphics.DrawImage(this.bitmapRightTile, new Rectangle(base.Width - this.bitmapRightTile.Width, rightTileY, this.bitmapRightTile.Width, rightTileHeight), new Rectangle(0, 0, this.bitmapRightTile.Width, rightTileHeight), GraphicsUnit.Pixel);
+                rightTileY += this.bitmapRightTile.Height;
             }
 
             e.Graphics.DrawImageUnscaled(this.bitmapBottomLeftCorner, 0, base.Height - this.bitmapBottomLeftCorner.Height);
 
-            int num10 = base.Width - this.bitmapBottomRightCorner.Width;
-            int num11 = this.bitmapBottomLeftCorner.Width;
-            while (num11 < num10)
+            int bottomTileRightLimit = base.Width - this.bitmapBottomRightCorner.Width;
+            int bottomTileX = this.bitmapBottomLeftCorner.Width;
+            while (bottomTileX < bottomTileRightLimit)
             {
-                int num12 = Math.Min(this.bitmapBottomTile.Width, num10 - num11);
-                e.Graphics.DrawImage(this.bitmapBottomTile, new Rectangle(num11, base.Height - this.bitmapBottomTile.Height, num12, this.bitmapBottomTile.Height), new Rectangle(0, 0, num12, this.bitmapBottomTile.Height), GraphicsUnit.Pixel);
-                num11 += this.bitmapBottomTile.Width;
+                int bottomTileWidth = Math.Min(this.bitmapBottomTile.Width, bottomTileRightLimit - bottomTileX);
+                e.Graphics.DrawImage(this.bitmapBottomTile, new Rectangle(bottomTileX, base.Height - this.bitmapBottomTile.Height, bottomTileWidth, this.bitmapBottomTile.Height), new Rectangle(0, 0, bottomTileWidth, this.bitmapBottomTile.Height), GraphicsUnit.Pixel);
+                bottomTileX += this.bitmapBottomTile.Width;
             }
             e.Graphics.DrawImageUnscaled(this.bitmapBottomRightCorner, base.Width - this.bitmapBottomRightCorner.Width, base.Height - this.bitmapBottomRightCorner.Height);
 
@@ -193,9 +193,9 @@ namespace WellaVia.Console
             {
                 foreach (OurDriveInfo ourDriveInfo in RuntimeInformation.DVDManagerComponent.LoadedOurDriveInfoCollection)
                 {
-                    foreach (string diskName in volumeLabels)
+                    foreach (string volumeLabel in volumeLabels)
                     {
-                        if (ourDriveInfo.VolumeLabel == diskName)
+                        if (ourDriveInfo.VolumeLabel == volumeLabel)
                         {
                             DialogResult = DialogResult.OK;
                             Close();

@@ -225,13 +225,13 @@ namespace WellaVia.Console
                 
             #region Top Tile
 
-            int topRightAvaiableSpace = this.Width - bitmapTopRightCorner.Width;
+            int topTileRightLimit = this.Width - bitmapTopRightCorner.Width;
 
             for ( int x = bitmapTopLeftCorner.Width ;
-                x < topRightAvaiableSpace ;
+                x < topTileRightLimit ;
                 x += bitmapTopTile.Width )
             {
-                int toDraw = Math.Min( bitmapTopTile.Width, topRightAvaiableSpace - x );
+                int toDraw = Math.Min( bitmapTopTile.Width, topTileRightLimit - x );
 
                 e.Graphics.DrawImage( bitmapTopTile, new Rectangle(x, 0, toDraw, bitmapTopTile.Height), 0, 0, toDraw, bitmapTopTile.Height, GraphicsUnit.Pixel );
             }
@@ -242,13 +242,13 @@ namespace WellaVia.Console
                 
             #region Left Tile
 
-            int LeftBottonLeftAvaiableSpace = this.Height - bitmapBottomLeftCorner.Height;
+            int leftTileBottomLimit = this.Height - bitmapBottomLeftCorner.Height;
 
             for ( int y = bitmapTopLeftCorner.Height ;
-                y < LeftBottonLeftAvaiableSpace ;
+                y < leftTileBottomLimit ;
                 y += bitmapLeftTile.Height )
             {
-                int toDraw = Math.Min( bitmapLeftTile.Height, LeftBottonLeftAvaiableSpace - y );
+                int toDraw = Math.Min( bitmapLeftTile.Height, leftTileBottomLimit - y );
 
                 e.Graphics.DrawImage( bitmapLeftTile, new Rectangle(0, y, bitmapLeftTile.Width, toDraw), 0, 0, bitmapLeftTile.Width, toDraw, GraphicsUnit.Pixel );
             }
@@ -257,13 +257,13 @@ namespace WellaVia.Console
 
             #region Right Tile
 
-            int RightBottomLeftAvaiableSpace = this.Height - bitmapBottomRightCorner.Height;
+            int rightTileBottomLimit = this.Height - bitmapBottomRightCorner.Height;
 
             for ( int y = bitmapTopRightCorner.Height ;
-                y < RightBottomLeftAvaiableSpace ;
+                y < rightTileBottomLimit ;
                 y += bitmapRightTile.Height )
             {
-                int toDraw = Math.Min( bitmapRightTile.Height, RightBottomLeftAvaiableSpace - y );
+                int toDraw = Math.Min( bitmapRightTile.Height, rightTileBottomLimit - y );
 
                 e.Graphics.DrawImage( bitmapRightTile, new Rectangle(this.Width - bitmapRightTile.Width, y, bitmapRightTile.Width, toDraw), 0, 0, bitmapRightTile.Width, toDraw, GraphicsUnit.Pixel );
             }
@@ -274,13 +274,13 @@ namespace WellaVia.Console
                 
             #region Bottom Tile
 
-            int bottomTileRightAvaiableHeight = this.Width - bitmapBottomRightCorner.Width;
+            int bottomTileRightLimit = this.Width - bitmapBottomRightCorner.Width;
 
             for ( int x = bitmapBottomLeftCorner.Width ;
-                x < bottomTileRightAvaiableHeight ;
+                x < bottomTileRightLimit ;
                 x += bitmapBottomTile.Width )
             {
-                int toDraw = Math.Min( bitmapBottomTile.Width, bottomTileRightAvaiableHeight - x );
+                int toDraw = Math.Min( bitmapBottomTile.Width, bottomTileRightLimit - x );
 
                 e.Graphics.DrawImage( bitmapBottomTile, new Rectangle(x, this.Height - bitmapBottomTile.Height, toDraw, bitmapBottomTile.Height), 0, 0, toDraw, bitmapBottomTile.Height, GraphicsUnit.Pixel );
                     

@@ -61,12 +61,12 @@ namespace WellaVia.Console
 		/// <param name="e"></param>
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{
-			if (e.KeyChar == Convert.ToChar(27)) // Escape
+			if (e.KeyChar == Convert.ToChar(Keys.Escape)) // Escape
 			{
 				e.Handled = true;
 				this.DialogResult = DialogResult.Cancel;
 			}
-			else if (e.KeyChar == Convert.ToChar(13)) // Enter
+			else if (e.KeyChar == Convert.ToChar(Keys.Enter)) // Enter
 			{
 				e.Handled = true;
 				this.DialogResult = DialogResult.OK;
@@ -253,7 +253,7 @@ namespace WellaVia.Console
 
 			this.Widgets.Add(this.bitmapButtonWidgetOK);
 
-			this.titledContainerControlSources.AddColumnDescriptor(new ColumnDescriptor("ReadingLists", "Reading Lists", (int)TextFormatFlags.VerticalCenter, 200));
+			this.titledContainerControlSources.AddColumnDescriptor(new ColumnDescriptor("ReadingLists", "Reading Lists", 4, 200));
 			this.titledContainerControlSources.ChildControl = this.listBoxSources;
 
 			this.listBoxSources.Items.AddRange(this.sourcesEntryReadingListList.ToArray());

@@ -96,8 +96,7 @@ namespace WellaVia.Console
 					{
 						width = columnDescriptor.Width;
 					}
-					Rectangle result = new Rectangle(x, y, width, height);
-					return result;
+					return new Rectangle(x, y, width, height);
 				}
 			}
 			return Rectangle.Empty;
