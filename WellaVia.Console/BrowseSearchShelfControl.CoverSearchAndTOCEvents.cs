@@ -62,9 +62,9 @@ namespace WellaVia.Console
                     return;
                 }
 
-                long readingItemID = selectReadingListForm.ReadingListID;
+                long readingListID = selectReadingListForm.ReadingListID;
 
-                this.readingListManagerComponent.AddArticleToReadingList(readingItemID, articlesRow.ArticleID);
+                this.readingListManagerComponent.AddArticleToReadingList(readingListID, articlesRow.ArticleID);
 
                 this.UpdateBrowseByCategoryResults();
             }
@@ -325,13 +325,13 @@ namespace WellaVia.Console
 
         private void listBoxSearchResultsArticles_DrawItem(object sender, DrawItemEventArgs e)
         {
-            bool inSelected = (e.State & DrawItemState.Selected) != 0;
+            bool isSelected = (e.State & DrawItemState.Selected) != 0;
 
             Color backColor;
 
             // Always Draw The Background, So That We Have A Selection Image, And Alt. Row Colors
 
-            if (inSelected || e.Index % 2 == 0)
+            if (isSelected || e.Index % 2 == 0)
             {
                 backColor = this.listBoxSearchResultsArticles.BackColor;
                 e.DrawBackground();
@@ -449,7 +449,7 @@ namespace WellaVia.Console
                         // Draw Relevance Bars
 
                         Rectangle relevanceBarsBounds = this.titledContainerControlSearchResultsArticles.CalculateColumnRectangle("Relevance", e.Bounds.Y, e.Bounds.Height);
-                        Bitmap relevanceBarsBitmap = inSelected ? this.scoreSelectedBitmap : this.scoreUnselectedBitmap;
+                        Bitmap relevanceBarsBitmap = isSelected ? this.scoreSelectedBitmap : this.scoreUnselectedBitmap;
 
                         GraphicsContainer container = e.Graphics.BeginContainer();
                         Rectangle scoreBounds = new Rectangle(relevanceBarsBounds.X, relevanceBarsBounds.Y + Utility.CenterMinZero(relevanceBarsBitmap.Height, relevanceBarsBounds.Height), (int)(fullTextResult.Score * relevanceBarsBounds.Width), relevanceBarsBitmap.Height);

@@ -400,8 +400,8 @@ namespace WellaVia.Console {
 			this.listBoxIssue.FormattingEnabled = true;
 			this.listBoxIssue.IntegralHeight = false;
 			this.listBoxIssue.Name = "listBoxIssue";
-			this.listBoxIssue.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBoxIssueDate_DrawItem);
-			this.listBoxIssue.MeasureItem += new System.Windows.Forms.MeasureItemEventHandler(this.listBoxIssueDate_MeasureItem);
+			this.listBoxIssue.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBoxIssue_DrawItem);
+			this.listBoxIssue.MeasureItem += new System.Windows.Forms.MeasureItemEventHandler(this.listBoxIssue_MeasureItem);
 			this.listBoxIssue.SelectedIndexChanged += new System.EventHandler(this.listBoxIssue_SelectedIndexChanged);
 			this.listBoxIssue.SizeChanged += new System.EventHandler(this.listBoxIssue_SizeChanged);
 			// 

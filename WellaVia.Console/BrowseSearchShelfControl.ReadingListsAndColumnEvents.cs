@@ -32,13 +32,13 @@ namespace WellaVia.Console
                 return;
             }
 
-            int indexSearchColumn = listBoxSources.Items.IndexOf(editSourcesEntryReadingList);
+            int index = listBoxSources.Items.IndexOf(editSourcesEntryReadingList);
 
-            Rectangle re = listBoxSources.GetItemRectangle(indexSearchColumn);
+            Rectangle re = listBoxSources.GetItemRectangle(index);
             if (!listBoxSources.ClientRectangle.Contains(re))
             {
-                listBoxSources.TopIndex = indexSearchColumn;
-                re = listBoxSources.GetItemRectangle(indexSearchColumn);
+                listBoxSources.TopIndex = index;
+                re = listBoxSources.GetItemRectangle(index);
             }
             re = listBoxSources.RectangleToScreen(re);
             re = this.RectangleToClient(re);
@@ -495,7 +495,7 @@ namespace WellaVia.Console
             }
         }
 
-        private void listBoxIssueDate_DrawItem(object sender, DrawItemEventArgs e)
+        private void listBoxIssue_DrawItem(object sender, DrawItemEventArgs e)
         {
             if ((e.State & DrawItemState.Selected) != 0 || e.Index % 2 == 0)
             {
@@ -520,24 +520,24 @@ namespace WellaVia.Console
                 WeltalixDataSet.IssuesRow issuesRow = drv.Row as WeltalixDataSet.IssuesRow;
                 if (issuesRow != null)
                 {
-                    string issueNumber = issuesRow.CoverDate;
+                    string coverDate = issuesRow.CoverDate;
                     string year = string.Empty;
                     string month = string.Empty;
-                    if (!Utility.IsEmpty(issueNumber))
+                    if (!Utility.IsEmpty(coverDate))
                     {
-                        issueNumber = issueNumber.Trim();
-                        while (issueNumber.Contains("  "))
+                        coverDate = coverDate.Trim();
+                        while (coverDate.Contains("  "))
                         {
-                            issueNumber = issueNumber.Replace("  ", " ");
+                            coverDate = coverDate.Replace("  ", " ");
                         }
-                        if (issueNumber.Length == 21)
+                        if (coverDate.Length == 21)
                         {
-                            issueNumber = issueNumber.Substring(0, 10);
+                            coverDate = coverDate.Substring(0, 10);
                         }
                         string[] coverDateElements;
-                        if (issueNumber.Length == 10 && issueNumber[4] == '-' && issueNumber[7] == '-')
+                        if (coverDate.Length == 10 && coverDate[4] == '-' && coverDate[7] == '-')
                         {
-                            coverDateElements = issueNumber.Split('-');
+                            coverDateElements = coverDate.Split('-');
                             if (coverDateElements.Length == 3 &&
                                 Utility.IsNumeric(coverDateElements[0]) &&
                                 Utility.IsNumeric(coverDateElements[1]) &&
@@ -624,7 +624,7 @@ namespace WellaVia.Console
                 }
             }
         }
-        private void listBoxIssueDate_MeasureItem(object sender, MeasureItemEventArgs e)
+        private void listBoxIssue_MeasureItem(object sender, MeasureItemEventArgs e)
         {
             e.ItemHeight = listBoxIssue.Font.Height + 2;
         }

@@ -11,7 +11,6 @@ using System.Windows.Forms.VisualStyles;
 using Lucene.Net.Documents;
 using Lucene.Net.Search;
 using Lucene.Net.Analysis.Standard;
-using Version = Lucene.Net.Util.LuceneVersion;
 
 namespace WellaVia.Console
 {
@@ -127,7 +126,7 @@ namespace WellaVia.Console
                 long articleID = (selectedBrowseByCategoryArticlesRow == null) ? -1 : selectedBrowseByCategoryArticlesRow.ArticleID;
                 long firstYear = -1;
                 long lastYear = -1;
-                long[] issueIDList = null;
+                long[] articleIDList = null;
 
                 if (selectedSourcesEntry is SourcesEntryDVD)
                 {
@@ -143,22 +142,22 @@ namespace WellaVia.Console
 
                     if (readingListEntryDescriptorList != null && readingListEntryDescriptorList.Length > 0)
                     {
-                        issueIDList = new long[readingListEntryDescriptorList.Length];
+                        articleIDList = new long[readingListEntryDescriptorList.Length];
 
                         for (int i = 0; i < readingListEntryDescriptorList.Length; i++)
                         {
-                            issueIDList[i] = readingListEntryDescriptorList[i].ArticleID;
+                            articleIDList[i] = readingListEntryDescriptorList[i].ArticleID;
                         }
                     }
 
-                    if (issueIDList == null)
+                    if (articleIDList == null)
                     {
-                        issueIDList = new long[] { 0 };
+                        articleIDList = new long[] { 0 };
                     }
                 }
 
                 listBoxBrowseByCategoryArticles.BeginUpdate();
-                articlesTableAdapter.BuildQuery(authorID, categoryID, year, issueID, firstYear, lastYear, issueIDList);
+                articlesTableAdapter.BuildQuery(authorID, categoryID, year, issueID, firstYear, lastYear, articleIDList);
                 articlesTableAdapter.ExecuteQuery(weltalixDataSetBrowseByCategory.Articles);
 
                 if (articleID == -1)
@@ -337,7 +336,7 @@ namespace WellaVia.Console
         public void UpdateCovers()
         {
             coversControl.BeginUpdate();
-            coversControl.ClearClovers();
+            coversControl.ClearCovers();
 
             if (browseByCoverYear == -1)
             {

@@ -143,7 +143,7 @@ namespace WellaVia.Console
       bitmapButtonWidgetAddReadingList.Visible = browseShelfMode != BrowseShelfMode.BrowseByCoverZoomed && browseShelfMode != BrowseShelfMode.TableOfContents;
       bitmapButtonWidgetDeleteReadingList.Visible = browseShelfMode != BrowseShelfMode.BrowseByCoverZoomed && browseShelfMode != BrowseShelfMode.TableOfContents;
       bitmapButtonWidgetEditReadingList.Visible = browseShelfMode != BrowseShelfMode.BrowseByCoverZoomed && browseShelfMode != BrowseShelfMode.TableOfContents;
-      bitmapButtonWidgetEjectDiscList.Visible = browseShelfMode != BrowseShelfMode.BrowseByCoverZoomed && browseShelfMode != BrowseShelfMode.TableOfContents;
+      bitmapButtonWidgetEjectDisc.Visible = browseShelfMode != BrowseShelfMode.BrowseByCoverZoomed && browseShelfMode != BrowseShelfMode.TableOfContents;
       bitmapButtonWidgetBrowseByCategory.Visible = browseShelfMode == BrowseShelfMode.BrowseByCover || browseShelfMode == BrowseShelfMode.BrowseByCoverZoomed || browseShelfMode == BrowseShelfMode.BrowseByCategory;
       bitmapButtonWidgetBrowseByCategory.Latched = browseShelfMode == BrowseShelfMode.BrowseByCategory;
       bitmapButtonWidgetBrowseByCover.Visible = browseShelfMode == BrowseShelfMode.BrowseByCover || browseShelfMode == BrowseShelfMode.BrowseByCoverZoomed || browseShelfMode == BrowseShelfMode.BrowseByCategory;
@@ -481,17 +481,17 @@ namespace WellaVia.Console
       long selectedYear = yearsRow == null ? -1L : yearsRow.Year;
       long issueID = issuesRow == null ? -1L : issuesRow.IssueID;
 
-      long leftYear = -1L;
-      long rightYear = -1L;
-      long[] limitDiscNumbers = null;
+      long firstYear = -1L;
+      long lastYear = -1L;
+      long[] authorIDList = null;
       if (selectedSourcesEntry is SourcesEntryDVD)
       {
         SourcesEntryDVD sourcesEntryDVD = selectedSourcesEntry as SourcesEntryDVD;
-        leftYear = sourcesEntryDVD.FirstYear;
-        rightYear = sourcesEntryDVD.LastYear;
+        firstYear = sourcesEntryDVD.FirstYear;
+        lastYear = sourcesEntryDVD.LastYear;
       }
 
-      if (authorsTableAdapter.BuildQuery(categoryID, selectedYear, issueID, searchColumnControlAuthor.SearchText, leftYear, rightYear, limitDiscNumbers))
+      if (authorsTableAdapter.BuildQuery(categoryID, selectedYear, issueID, searchColumnControlAuthor.SearchText, firstYear, lastYear, authorIDList))
       {
         browseByCategoryResetInProgress = true;
         listBoxAuthor.BeginUpdate();
@@ -532,17 +532,17 @@ namespace WellaVia.Console
       long selectedYear = yearsRow == null ? -1L : yearsRow.Year;
       long issueID = issuesRow == null ? -1L : issuesRow.IssueID;
 
-      long leftYear = -1L;
-      long rightYear = -1L;
-      long[] limitDiscNumbers = null;
+      long firstYear = -1L;
+      long lastYear = -1L;
+      long[] categoryIDList = null;
       if (selectedSourcesEntry is SourcesEntryDVD)
       {
         SourcesEntryDVD sourcesEntryDVD = selectedSourcesEntry as SourcesEntryDVD;
-        leftYear = sourcesEntryDVD.FirstYear;
-        rightYear = sourcesEntryDVD.LastYear;
+        firstYear = sourcesEntryDVD.FirstYear;
+        lastYear = sourcesEntryDVD.LastYear;
       }
 
-      if (categoriesTableAdapter.BuildQuery(authorID, selectedYear, issueID, searchColumnControlCategory.SearchText, leftYear, rightYear, limitDiscNumbers))
+      if (categoriesTableAdapter.BuildQuery(authorID, selectedYear, issueID, searchColumnControlCategory.SearchText, firstYear, lastYear, categoryIDList))
       {
         browseByCategoryResetInProgress = true;
         listBoxCategory.BeginUpdate();
@@ -583,17 +583,17 @@ namespace WellaVia.Console
       long selectedYear = yearsRow == null ? -1L : yearsRow.Year;
       long issueID = issuesRow == null ? -1L : issuesRow.IssueID;
 
-      long leftYear = -1L;
-      long rightYear = -1L;
-      long[] limitDiscNumbers = null;
+      long firstYear = -1L;
+      long lastYear = -1L;
+      long[] yearList = null;
       if (selectedSourcesEntry is SourcesEntryDVD)
       {
         SourcesEntryDVD sourcesEntryDVD = selectedSourcesEntry as SourcesEntryDVD;
-        leftYear = sourcesEntryDVD.FirstYear;
-        rightYear = sourcesEntryDVD.LastYear;
+        firstYear = sourcesEntryDVD.FirstYear;
+        lastYear = sourcesEntryDVD.LastYear;
       }
 
-      if (yearsTableAdapter.BuildQuery(authorID, categoryID, issueID, searchColumnControlYear.SearchText, leftYear, rightYear, limitDiscNumbers))
+      if (yearsTableAdapter.BuildQuery(authorID, categoryID, issueID, searchColumnControlYear.SearchText, firstYear, lastYear, yearList))
       {
         browseByCategoryResetInProgress = true;
         listBoxYear.BeginUpdate();

@@ -295,42 +295,42 @@ namespace WellaVia.Console {
 				new Point(150, -73);
 			Widgets.Add(this.bitmapButtonWidgetDeleteReadingList);
 
-			this.bitmapButtonWidgetEjectDiscList = new BitmapButtonWidget();
-			this.bitmapButtonWidgetEjectDiscList.DisabledBitmap =
+			this.bitmapButtonWidgetEjectDisc = new BitmapButtonWidget();
+			this.bitmapButtonWidgetEjectDisc.DisabledBitmap =
 				this.wideDoubleButtonRightDisabledBitmap;
-			this.bitmapButtonWidgetEjectDiscList.EnabledBitmap =
+			this.bitmapButtonWidgetEjectDisc.EnabledBitmap =
 				this.wideDoubleButtonRightEnabledBitmap;
-			this.bitmapButtonWidgetEjectDiscList.LatchedBitmap =
+			this.bitmapButtonWidgetEjectDisc.LatchedBitmap =
 				this.wideDoubleButtonRightLatchedBitmap;
-			this.bitmapButtonWidgetEjectDiscList.PressedBitmap =
+			this.bitmapButtonWidgetEjectDisc.PressedBitmap =
 				this.wideDoubleButtonRightPressedBitmap;
-			this.bitmapButtonWidgetEjectDiscList.SelectedBitmap =
+			this.bitmapButtonWidgetEjectDisc.SelectedBitmap =
 				this.wideDoubleButtonRightSelectedBitmap;
-			this.bitmapButtonWidgetEjectDiscList.Font =
+			this.bitmapButtonWidgetEjectDisc.Font =
 				new Font(Font, FontStyle.Bold);
-			this.bitmapButtonWidgetEjectDiscList.DisabledLabelColor =
+			this.bitmapButtonWidgetEjectDisc.DisabledLabelColor =
 				System.Drawing.Color.FromArgb(187, 189, 193);
-			this.bitmapButtonWidgetEjectDiscList.EnabledLabelColor =
+			this.bitmapButtonWidgetEjectDisc.EnabledLabelColor =
 				System.Drawing.Color.FromArgb(62, 69, 82);
-			this.bitmapButtonWidgetEjectDiscList.PressedLabelColor =
+			this.bitmapButtonWidgetEjectDisc.PressedLabelColor =
 				System.Drawing.Color.FromArgb(62, 69, 82);
-			this.bitmapButtonWidgetEjectDiscList.SelectedLabelColor =
+			this.bitmapButtonWidgetEjectDisc.SelectedLabelColor =
 				System.Drawing.Color.FromArgb(62, 69, 82);
-			this.bitmapButtonWidgetEjectDiscList.LabelAlignment =
+			this.bitmapButtonWidgetEjectDisc.LabelAlignment =
 				System.Drawing.StringAlignment.Center;
-			this.bitmapButtonWidgetEjectDiscList.LabelLineAlignment =
+			this.bitmapButtonWidgetEjectDisc.LabelLineAlignment =
 				System.Drawing.StringAlignment.Center;
-			this.bitmapButtonWidgetEjectDiscList.LabelFormatFlags =
+			this.bitmapButtonWidgetEjectDisc.LabelFormatFlags =
 				System.Drawing.StringFormatFlags.NoWrap;
-			this.bitmapButtonWidgetEjectDiscList.LabelRectangle =
+			this.bitmapButtonWidgetEjectDisc.LabelRectangle =
 				new System.Drawing.Rectangle(1, 2, 125, 20);
-			this.bitmapButtonWidgetEjectDiscList.Label =
+			this.bitmapButtonWidgetEjectDisc.Label =
 				"Eject Disc";
-			this.bitmapButtonWidgetEjectDiscList.Click +=
+			this.bitmapButtonWidgetEjectDisc.Click +=
 				new EventHandler(this.bitmapButtonWidgetEjectDisc_Click);
-			this.bitmapButtonWidgetEjectDiscList.AnchorPoint =
+			this.bitmapButtonWidgetEjectDisc.AnchorPoint =
 				new Point(150, -45);
-			Widgets.Add(this.bitmapButtonWidgetEjectDiscList);
+			Widgets.Add(this.bitmapButtonWidgetEjectDisc);
 
 			this.bitmapButtonWidgetResetCategories = new BitmapButtonWidget();
 			this.bitmapButtonWidgetResetCategories.DisabledBitmap =

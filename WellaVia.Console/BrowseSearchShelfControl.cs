@@ -141,7 +141,7 @@ namespace WellaVia.Console
         private BitmapButtonWidget bitmapButtonWidgetAddReadingList;
         private BitmapButtonWidget bitmapButtonWidgetDeleteReadingList;
         private BitmapButtonWidget bitmapButtonWidgetEditReadingList;
-        private BitmapButtonWidget bitmapButtonWidgetEjectDiscList;
+        private BitmapButtonWidget bitmapButtonWidgetEjectDisc;
         private BitmapButtonWidget bitmapButtonWidgetImportReadingList;
         private BitmapButtonWidget bitmapButtonWidgetEmailReadingList;
         private BitmapButtonWidget bitmapButtonWidgetResetCategories;
@@ -464,7 +464,7 @@ namespace WellaVia.Console
                 case BrowseShelfMode.BasicSearch:
                 case BrowseShelfMode.AdvancedSearch:
                 {
-                    // Right panel.
+                    // Left panel.
                     UIHelper.PaintBitmapFrame(
                         this.SourcesRectangle,
                         Color.FromArgb(238, 238, 238),
@@ -478,7 +478,7 @@ namespace WellaVia.Console
                         this.panelBottomRightCornerBitmap,
                         e.Graphics);
 
-                    // Left panel.
+                    // Right panel.
                     UIHelper.PaintBitmapFrame(
                         this.TabRectangle,
                         Color.FromArgb(238, 238, 238),

@@ -127,7 +127,7 @@ namespace WellaVia.Console
         }
 
         //-----------------------------------------------------------------------
-        public void ClearClovers()
+        public void ClearCovers()
         {
             foreach (BitmapButtonWidget bitmapButtonWidgetCover in bitmapButtonWidgetList)
             {
