@@ -146,7 +146,7 @@ namespace WellaVia.Console
 		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemClose;
 		private System.Windows.Forms.ToolStripSeparator toolStripMenuItem4;
 		private System.Windows.Forms.ToolStripMenuItem aboutWellaViaToolStripMenuItem;
-		private ThumbnailManager thumbnailControllerComponent;
+		private ThumbnailManager thumbnailManager;
         private IContainer components;
         private ContextMenuStrip contextMenuStripEject;
         private ToolStripMenuItem ejectDrive1ToolStripMenuItem;
@@ -447,8 +447,8 @@ namespace WellaVia.Console
 
 			if (initialized && WindowState == FormWindowState.Normal)
 			{
-				Utility.SetUserApplicationRegistryInt(RuntimeInformation.ProductName, LAST_WIDTH, (int)Width);
-				Utility.SetUserApplicationRegistryInt(RuntimeInformation.ProductName, LAST_HEIGHT, (int)Height);
+				Utility.SetUserApplicationRegistryInt(RuntimeInformation.ProductName, LAST_WIDTH, Width);
+				Utility.SetUserApplicationRegistryInt(RuntimeInformation.ProductName, LAST_HEIGHT, Height);
 			}
 		}
 
@@ -531,7 +531,7 @@ namespace WellaVia.Console
 			try
 			{
 				CheckForUpdates checkForUpdates = new CheckForUpdates();
-				if (checkForUpdates.PerformCheck(RuntimeInformation.ProductName, 1, 2007) != CheckForUpdatesResult.UpdatesAvailable)
+				if (checkForUpdates.PerformCheck(RuntimeInformation.ProductName, Constants.MAJOR_VERSION_NUMBER, Constants.BUILD_NUMBER) != CheckForUpdatesResult.UpdatesAvailable)
 					return;
 
 				DownloadUpdates downloadUpdates = new DownloadUpdates(checkForUpdates.UpdatesXmlDocument);
@@ -1019,16 +1019,16 @@ namespace WellaVia.Console
 			//If the article manager is not null - check the displayed pages.
 			if (articleManager != null)
 			{
-				string s1 = issueViewerControl.FirstPageNumber;
-				string s2 = issueViewerControl.SecondPageNumber;
+				string firstPageNumber = issueViewerControl.FirstPageNumber;
+				string secondPageNumber = issueViewerControl.SecondPageNumber;
 
 				bool articleFound = false;
 
-				if (!Utility.IsEmpty(s1) && articleManager.IsArticlePageNumber(s1))
+				if (!Utility.IsEmpty(firstPageNumber) && articleManager.IsArticlePageNumber(firstPageNumber))
 				{
 					articleFound = true;
 				}
-				else if (!Utility.IsEmpty(s2) && articleManager.IsArticlePageNumber(s2))
+				else if (!Utility.IsEmpty(secondPageNumber) && articleManager.IsArticlePageNumber(secondPageNumber))
 				{
 					articleFound = true;
 				}
@@ -1036,7 +1036,7 @@ namespace WellaVia.Console
                 //If an article is found - update the article page.
 				if (articleFound)
 				{
-					articleNavigatorWidget.SetCurrentPages(s1, s2);
+					articleNavigatorWidget.SetCurrentPages(firstPageNumber, secondPageNumber);
 				}
 				else
 				{
@@ -1238,7 +1238,7 @@ namespace WellaVia.Console
 
 			textDisplayWidgetTitleBar.Location = new Point(bitmapButtonWidgetSystemMenu.Right + 4, 2);
 			textDisplayWidgetTitleBar.Size = new Size(100, 20);
-			textDisplayWidgetTitleBar.DisplayText = string.Format("WellaVia R{0}.{1} - {2}", 1, 0, RuntimeInformation.ProductName);
+			textDisplayWidgetTitleBar.DisplayText = string.Format("WellaVia R{0}.{1} - {2}", Constants.MAJOR_VERSION_NUMBER, Constants.MINOR_VERSION_NUMBER, RuntimeInformation.ProductName);
 			textDisplayWidgetTitleBar.Alignment = StringAlignment.Center;
 			textDisplayWidgetTitleBar.Enabled = false;
 			Widgets.Add(textDisplayWidgetTitleBar);
@@ -1528,7 +1528,7 @@ namespace WellaVia.Console
 
 		private void UpdateTitleBar()
 		{
-			string title = string.Format("WellaVia R{0}.{1} - {2}", 1, 0, RuntimeInformation.ProductName);
+			string title = string.Format("WellaVia R{0}.{1} - {2}", Constants.MAJOR_VERSION_NUMBER, Constants.MINOR_VERSION_NUMBER, RuntimeInformation.ProductName);
 			IssueDescriptor issueDescriptor = issueViewerControl.OpenIssueDescriptor;
 			if (issueDescriptor == null)
 				textDisplayWidgetTitleBar.DisplayText = title;
@@ -1870,14 +1870,14 @@ namespace WellaVia.Console
 
                 //from windows implementation
                 //normally the argument for DeviceIoControl is obtain from CreateFile API
-                IntPtr X = CreateFile(@"\\.\" + drive + ":",
+                IntPtr handle = CreateFile(@"\\.\" + drive + ":",
                     GENERIC_READ, FILE_SHARE_READ | FILE_SHARE_WRITE, IntPtr.Zero, OPEN_EXISTING, 0, IntPtr.Zero);
 
-                if (X.ToInt32() > 0)
+                if (handle.ToInt32() > 0)
                 {
                     uint lpBytesReturned = 0;
-                    DeviceIoControl(X, IOCTL_STORAGE_EJECT_MEDIA, IntPtr.Zero, 0, IntPtr.Zero, 0, ref lpBytesReturned, IntPtr.Zero);
-                    CloseHandle(X);
+                    DeviceIoControl(handle, IOCTL_STORAGE_EJECT_MEDIA, IntPtr.Zero, 0, IntPtr.Zero, 0, ref lpBytesReturned, IntPtr.Zero);
+                    CloseHandle(handle);
                 }
                 return;
             }
@@ -1912,8 +1912,8 @@ namespace WellaVia.Console
                             case 0x8000:
                                 try
                                 {
-                                    int modetype = System.Runtime.InteropServices.Marshal.ReadInt32(m.LParam, 4);
-                                    if (modetype == 2) //logical volume
+                                    int deviceType = System.Runtime.InteropServices.Marshal.ReadInt32(m.LParam, 4);
+                                    if (deviceType == 2) //logical volume
                                     {
                                         DEV_BROADCAST_VOLUME dbv = (DEV_BROADCAST_VOLUME)System.Runtime.InteropServices.Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_VOLUME));
                                         if (dbv.dbcv_flags == 1)
@@ -1923,7 +1923,7 @@ namespace WellaVia.Console
                                             {
                                                 if ((mask << i & dbv.dbcv_unitmask) != 0)
                                                 {
-                                                    char c = (char)('A' + (byte)i);
+                                                    char c = (char)('A' + i);
                                                     string s = String.Format("{0}:\\", c);
                                                     RuntimeInformation.DVDManagerComponent.DiscInserted(s);
                                                 }
@@ -1940,8 +1940,8 @@ namespace WellaVia.Console
 
                             //DBT_DEVICEREMOVECOMPLETE = 0x8004 A device or piece of media has been removed
                             case 0x8004:
-                                int modetype2 = System.Runtime.InteropServices.Marshal.ReadInt32(m.LParam, 4);
-                                if (modetype2 == 2) //logical volume
+                                int deviceType2 = System.Runtime.InteropServices.Marshal.ReadInt32(m.LParam, 4);
+                                if (deviceType2 == 2) //logical volume
                                 {
                                     DEV_BROADCAST_VOLUME dbv = (DEV_BROADCAST_VOLUME)System.Runtime.InteropServices.Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_VOLUME));
                                     if (dbv.dbcv_flags == 1)
@@ -1951,7 +1951,7 @@ namespace WellaVia.Console
                                         {
                                             if ((mask << i & dbv.dbcv_unitmask) != 0)
                                             {
-                                                char c = (char)('A' + (byte)i);
+                                                char c = (char)('A' + i);
                                                 string s = String.Format("{0}:\\", c);
                                                 RuntimeInformation.DVDManagerComponent.DiscRemoved(s);
                                             }

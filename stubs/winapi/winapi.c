@@ -133,7 +133,7 @@ WINAPI_EXPORT int32_t SetForegroundWindow(void *hWnd)
 
 /* HANDLE CreateFile(LPCTSTR, DWORD, DWORD, LPSECURITY_ATTRIBUTES, DWORD, DWORD, HANDLE);
  * Answers as Windows does for a drive with no disc (or no such drive):
- * INVALID_HANDLE_VALUE.  MainForm's eject code checks X.ToInt32() > 0 and
+ * INVALID_HANDLE_VALUE.  MainForm's eject code checks handle.ToInt32() > 0 and
  * therefore skips DeviceIoControl/CloseHandle. */
 WINAPI_EXPORT void *CreateFile(const char *lpFileName, uint32_t dwDesiredAccess,
 	uint32_t dwShareMode, void *lpSecurityAttributes, uint32_t dwCreationDisposition,
