@@ -211,9 +211,9 @@ namespace WellaVia.Updater
 
 		public static int Percent(int current, int total)
 		{
-			decimal currentDecimal = (decimal) current;
-			decimal totalDecimal = (decimal) total;
-			return (int) decimal.Round(currentDecimal / totalDecimal * (decimal) 100, 0);
+			decimal currentDecimal = current;
+			decimal totalDecimal = total;
+			return (int) decimal.Round(currentDecimal / totalDecimal * 100, 0);
 		}
 		#endregion
 

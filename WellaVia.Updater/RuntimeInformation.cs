@@ -16,8 +16,7 @@ namespace WellaVia.Updater
 			{
 				string sharedApplicationDataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Weltalix");
 				string productSpecificSharedApplicationDataFolder = Path.Combine(sharedApplicationDataFolder, ProductName);
-				string rv = Path.Combine(productSpecificSharedApplicationDataFolder, "Updates");
-				return rv;
+				return Path.Combine(productSpecificSharedApplicationDataFolder, "Updates");
 			}
 		}
 
