@@ -116,6 +116,7 @@ namespace WellaVia.UI
 				{
 					components.Dispose();
 				}
+				this.stringFormat.Dispose();
 			}
 			base.Dispose(disposing);
 		}

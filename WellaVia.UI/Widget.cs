@@ -1099,7 +1099,8 @@ namespace WellaVia.UI
 		private bool hoverHelpShown;
 		private bool debugTarget;
 		private bool visible = true;
-		private Font font = new Font("Tahoma", 40, FontStyle.Regular, GraphicsUnit.Pixel);
+		private static Font defaultFont = new Font("Tahoma", 40, FontStyle.Regular, GraphicsUnit.Pixel);
+		private Font font = defaultFont;
 		private Cursor cursor = Cursors.Hand;
 		private WidgetCollection widgetCollection;
 		private bool wantsMouseWheel;
