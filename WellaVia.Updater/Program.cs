@@ -92,8 +92,17 @@ namespace WellaVia.Updater
 						break;
 					}
 				}
+				catch (UnauthorizedAccessException)
+				{
+					e.Result = false;
+					return;
+				}
 				catch (Exception)
 				{
+					if (!File.Exists(wellaViaConsoleFullName))
+					{
+						break;
+					}
 					MessageBox.Show("Please close all running instances of the Northwind Manager application.", "Northwind Audio");
 				}
 			}
@@ -140,7 +149,14 @@ namespace WellaVia.Updater
 			catch (Exception)
 			{
 			}
-			Process.Start(Path.Combine(RuntimeInformation.InstallDirectory, "WellaVia.Console.exe"), "NoCheckForUpdates");
+			try
+			{
+				Process.Start(Path.Combine(RuntimeInformation.InstallDirectory, "WellaVia.Console.exe"), "NoCheckForUpdates");
+			}
+			catch (Exception exception)
+			{
+				MessageBox.Show(this, exception.Message, "WellaVia - Software Update", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 			Close();
 		}
 
@@ -172,6 +188,11 @@ namespace WellaVia.Updater
 			}
 			catch (Exception)
 			{
+				// A subfolder that cannot be read fails the whole list, not only itself.
+				if (sourceDirectoryInfo.FullName != rootSourceFolder)
+				{
+					throw;
+				}
 				return false;
 			}
 		}
@@ -333,7 +354,7 @@ namespace WellaVia.Updater
 					{
 						if (File.Exists(destinationFileName))
 						{
-							File.Delete(destinationFileName);
+							File.Move(destinationFileName, sourceFileName);
 						}
 						if (backupDestinationFileName != null)
 						{
@@ -355,12 +376,12 @@ namespace WellaVia.Updater
 				}
 				try
 				{
+					if (File.Exists(destinationFileName))
+					{
+						File.Move(destinationFileName, sourceFileName);
+					}
 					if (backupDestinationFileName != null)
 					{
-						if (File.Exists(destinationFileName))
-						{
-							File.Delete(destinationFileName);
-						}
 						File.Move(backupDestinationFileName, destinationFileName);
 						backupDestinationFileName = null;
 					}

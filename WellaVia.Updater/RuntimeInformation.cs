@@ -61,7 +61,7 @@ namespace WellaVia.Updater
 			}
 			try
 			{
-				return (string) applicationKey.GetValue(valueName);
+				return (string) applicationKey.GetValue(valueName, defaultValue);
 			}
 			catch (Exception)
 			{

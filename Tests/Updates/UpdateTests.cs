@@ -294,6 +294,8 @@ namespace WellaVia.Tests.Updates
 			Assert.Equal("old console", File.ReadAllText(Path.Combine(this.installFolder, "WellaVia.Console.exe")));
 			Assert.Equal("old help", File.ReadAllText(Path.Combine(Path.Combine(this.installFolder, "Help"), "Index.txt")));
 			Assert.Equal(2, Directory.GetFiles(this.installFolder, "*", SearchOption.AllDirectories).Length);
+			Assert.Equal("new console", File.ReadAllText(Path.Combine(this.updatesFolder, "WellaVia.Console.exe")));
+			Assert.Equal("new help", File.ReadAllText(Path.Combine(Path.Combine(this.updatesFolder, "Help"), "Index.txt")));
 		}
 
 		#endregion
