@@ -20,6 +20,13 @@ namespace WellaVia.Console
 			{
 				components.Dispose();
 			}
+			if (disposing)
+			{
+				stringFormatArticleTitle.Dispose();
+				stringFormatLeft.Dispose();
+				stringFormatCenter.Dispose();
+				stringFormatRight.Dispose();
+			}
 
 			base.Dispose(disposing);
 		}

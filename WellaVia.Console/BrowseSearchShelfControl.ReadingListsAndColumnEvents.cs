@@ -562,64 +562,64 @@ namespace WellaVia.Console
                                 year = coverDateElements[0];
                             }
                         }
-                        string issue = issuesRow.IssueNumber;
-                        if (issue.Contains("/"))
-                        {
-                            string[] issueElements = issue.Split('/');
-                            if (issueElements.Length == 2 && Utility.IsNumeric(issueElements[0]) && Utility.IsNumeric(issueElements[1]))
-                            {
-                                try
-                                {
-                                    int issueNumberHigh = int.Parse(issueElements[0]);
-                                    int issueNumberLow = int.Parse(issueElements[1]);
-                                    issue = string.Format("{0:0000}-{1:0000}", issueNumberHigh, issueNumberLow);
-                                }
-                                catch (Exception)
-                                {
-                                }
-                            }
-                        }
-                        else if (Utility.IsNumeric(issue))
+                    }
+                    string issue = issuesRow.IssueNumber;
+                    if (issue.Contains("/"))
+                    {
+                        string[] issueElements = issue.Split('/');
+                        if (issueElements.Length == 2 && Utility.IsNumeric(issueElements[0]) && Utility.IsNumeric(issueElements[1]))
                         {
                             try
                             {
-                                int issueNumberOnly = int.Parse(issue);
-                                issue = string.Format("{0:0000}", issueNumberOnly);
+                                int issueNumberHigh = int.Parse(issueElements[0]);
+                                int issueNumberLow = int.Parse(issueElements[1]);
+                                issue = string.Format("{0:0000}-{1:0000}", issueNumberHigh, issueNumberLow);
                             }
                             catch (Exception)
                             {
                             }
                         }
-                        Color foreColor;
-                        if (!listBoxIssue.Enabled)
+                    }
+                    else if (Utility.IsNumeric(issue))
+                    {
+                        try
                         {
-                            if (e.Index != listBoxIssue.SelectedIndex)
-                            {
-                                foreColor = Color.FromArgb(128, e.ForeColor);
-                            }
-                            else
-                            {
-                                issue = ">" + issue;
-                                foreColor = e.ForeColor;
-                            }
+                            int issueNumberOnly = int.Parse(issue);
+                            issue = string.Format("{0:0000}", issueNumberOnly);
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                    Color foreColor;
+                    if (!listBoxIssue.Enabled)
+                    {
+                        if (e.Index != listBoxIssue.SelectedIndex)
+                        {
+                            foreColor = Color.FromArgb(128, e.ForeColor);
                         }
                         else
                         {
+                            issue = ">" + issue;
                             foreColor = e.ForeColor;
                         }
-                        using (SolidBrush brush = new SolidBrush(foreColor))
+                    }
+                    else
+                    {
+                        foreColor = e.ForeColor;
+                    }
+                    using (SolidBrush brush = new SolidBrush(foreColor))
+                    {
+                        e.Graphics.DrawString(issue, e.Font, brush, e.Bounds, leftTextStringFormat);
+                        int rightBound = e.Bounds.Right - 72;
+                        if (coverDateSearchColumnDescriptor.Offset != rightBound)
                         {
-                            e.Graphics.DrawString(issue, e.Font, brush, e.Bounds, leftTextStringFormat);
-                            int rightBound = e.Bounds.Right - 72;
-                            if (coverDateSearchColumnDescriptor.Offset != rightBound)
-                            {
-                                coverDateSearchColumnDescriptor.Offset = rightBound;
-                                searchColumnControlIssue.Invalidate();
-                                searchColumnControlIssue.Update();
-                            }
-                            e.Graphics.DrawString(year, e.Font, brush, new Rectangle(e.Bounds.Right - 70, e.Bounds.Y, 70, e.Bounds.Height), rightTextStringFormat);
-                            e.Graphics.DrawString(month, e.Font, brush, new Rectangle(e.Bounds.Right - 70, e.Bounds.Y, 70, e.Bounds.Height), leftTextStringFormat);
+                            coverDateSearchColumnDescriptor.Offset = rightBound;
+                            searchColumnControlIssue.Invalidate();
+                            searchColumnControlIssue.Update();
                         }
+                        e.Graphics.DrawString(year, e.Font, brush, new Rectangle(e.Bounds.Right - 70, e.Bounds.Y, 70, e.Bounds.Height), rightTextStringFormat);
+                        e.Graphics.DrawString(month, e.Font, brush, new Rectangle(e.Bounds.Right - 70, e.Bounds.Y, 70, e.Bounds.Height), leftTextStringFormat);
                     }
                 }
             }

@@ -130,7 +130,7 @@ namespace WellaVia.Console
 
 			public override int GetHashCode()
 			{
-				return base.GetHashCode();
+				return String.Concat(name, volumeLabel).GetHashCode();
 			}
 		}
 
@@ -171,7 +171,7 @@ namespace WellaVia.Console
 
 			public override int GetHashCode()
 			{
-				return base.GetHashCode();
+				return readingListID.GetHashCode();
 			}
 		}
 		#endregion internal classes

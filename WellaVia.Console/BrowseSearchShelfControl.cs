@@ -596,8 +596,9 @@ namespace WellaVia.Console
 
                     UpdateCovers();
                 }
-                catch (Exception)
+                catch (Exception exception)
                 {
+                    MessageForm.Show(this, RuntimeInformation.ProductTitle, exception.Message, MessageFormIcon.Error, MessageFormButtons.OK);
                 }
             }
         }

@@ -20,6 +20,10 @@ namespace WellaVia.Console
             {
                 components.Dispose();
             }
+            if( disposing && this.coverBitmap != null )
+            {
+                this.coverBitmap.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -182,6 +182,11 @@ namespace WellaVia.Console
 			{
 				components.Dispose();
 			}
+			if (disposing && boldFont != null)
+			{
+				boldFont.Dispose();
+				stringFormatTitle.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 

@@ -129,6 +129,8 @@ namespace WellaVia.Console
             {
                 CloseDocument();
                 openFileName = null;
+                pageCount = 0;
+                pageSizeArray = null;
             }
 
             if (!OpenDocument(fileName, username, password))
@@ -206,9 +208,9 @@ namespace WellaVia.Console
 
         private void timerPrefetch_Tick(object sender, EventArgs e)
         {
-            timerPrefetch.Stop();
             if (backgroundWorkerPageLoader.IsBusy)
                 return;
+            timerPrefetch.Stop();
 
             List<int> list = this.prefetchPagesList;
             this.prefetchPagesList = null;

@@ -68,7 +68,7 @@ namespace WellaVia.Console
             }
             catch (Exception)
             {
-                return DownloadUpdatesResult.NoPrivileges;
+                return DownloadUpdatesResult.ConnectionError;
             }
 
             return DownloadUpdatesResult.Success;        
@@ -127,10 +127,11 @@ namespace WellaVia.Console
         //-----------------------------------------------------------------------
         private bool DoDownload(UpdateDescriptor updateDescriptor)
         {
+            HttpWebResponse httpWebResponse = null;
             try
             {
                 HttpWebRequest httpWebRequest = (HttpWebRequest)HttpWebRequest.Create(updateDescriptor.URL);
-                HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+                httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
 
                 string updatesFolder = RuntimeInformation.UpdatesFolder;
 
@@ -176,6 +177,10 @@ namespace WellaVia.Console
             }
             catch (Exception)
             {
+                if (httpWebResponse != null)
+                {
+                    httpWebResponse.Close();
+                }
                 return false;
             }
 

@@ -199,6 +199,7 @@ namespace WellaVia.Console
                         {
                             DialogResult = DialogResult.OK;
                             Close();
+                            return;
                         }
                     }
                 }
@@ -251,6 +252,13 @@ namespace WellaVia.Console
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                boldFont.Dispose();
+                bitmapButtonWidgetCancel.Font.Dispose();
+                stringFormatTitle.Dispose();
+                stringFormatMessage.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -434,6 +434,10 @@ namespace WellaVia.Console
 						pageNameArray = new string[] {upperPageMap};
 					}
 				}
+				else	// No page names: each document page is one page
+				{
+					pageNameArray = new string[PageCount];
+				}
 				
 				// Figure out how many document pages this book page represents
 				pageCountArray = new int[pageNameArray.Length];
@@ -464,7 +468,7 @@ namespace WellaVia.Console
 					if (pageTypeArray[pageIndex - 1] == PageType.Spread)
 					{
 						// Check 2 pages back
-						if (pageTypeArray[pageIndex - 2] == PageType.Spread)
+						if (pageIndex > 1 && pageTypeArray[pageIndex - 2] == PageType.Spread)
 						{
 							// More than 1 spread here?
 							// Check the page count in the 'grandparent'
@@ -523,7 +527,7 @@ namespace WellaVia.Console
 
 		private int PagesInPageName(string pageName)
 		{
-			if (!pageName.Contains("-"))
+			if (pageName == null || !pageName.Contains("-"))
 			{
 				return 1;
 			}

@@ -1000,8 +1000,12 @@ namespace WellaVia.Console {
 
 							pDoc.Print();
 						}
+
+						printDialog.Dispose();
+						pDoc.Dispose();
 					}
-				} catch {
+				} catch(Exception exception) {
+					MessageForm.Show(this, "WellaVia - Print", exception.Message, MessageFormIcon.Error, MessageFormButtons.OK);
 				}
 			}
 		}
@@ -1014,6 +1018,10 @@ namespace WellaVia.Console {
 				if(components != null) {
 					components.Dispose();
 				}
+				RuntimeInformation.DVDManagerComponent.LoadedOurDriveInfoCollectionChanged -= new EventHandler(DVDManagerComponent_LoadedDriveInfoCollectionChanged);
+				foreach(Page page in pageList)
+					page.Dispose();
+				pageList.Clear();
 			}
 			base.Dispose(disposing);
 		}

@@ -535,10 +535,14 @@ namespace WellaVia.Console
 					return;
 
 				DownloadUpdates downloadUpdates = new DownloadUpdates(checkForUpdates.UpdatesXmlDocument);
-				if (downloadUpdates.PerformDownload() != DownloadUpdatesResult.Success)
+				DownloadUpdatesResult downloadUpdatesResult = downloadUpdates.PerformDownload();
+				if (downloadUpdatesResult != DownloadUpdatesResult.Success)
 				{
-					MessageForm.Show(this, "WellaVia - Software Update", "Updates are available.\r\nPlease log in as an Administrator and run the WellaVia to download the updates.",
-						MessageFormIcon.Info, MessageFormButtons.OK);
+					if (downloadUpdatesResult == DownloadUpdatesResult.NoPrivileges)
+					{
+						MessageForm.Show(this, "WellaVia - Software Update", "Updates are available.\r\nPlease log in as an Administrator and run the WellaVia to download the updates.",
+							MessageFormIcon.Info, MessageFormButtons.OK);
+					}
 					return;
 				}
 
@@ -594,8 +598,11 @@ namespace WellaVia.Console
 					timerCheckForUpdates.Enabled = true;
 				}
 			}
-			catch (Exception)
+			catch (Exception exception)
 			{
+				MessageForm.Show(this, "WellaVia - Software Update", exception.Message, MessageFormIcon.Error, MessageFormButtons.OK);
+				timerCheckForUpdates.Interval = 24 * 3600 * 1000;
+				timerCheckForUpdates.Enabled = true;
 			}	
 		}
 
@@ -677,6 +684,7 @@ namespace WellaVia.Console
                 {
                     items[i].Text = String.Format("Eject {0}", RuntimeInformation.DiscDisplayTitleWithDriveName(ourDriveInfoCollection[i].VolumeLabel, ourDriveInfoCollection[i].Name));
                     items[i].Tag = ourDriveInfoCollection[i].Name;
+                    items[i].Visible = true;
                 }
                 else
                 {

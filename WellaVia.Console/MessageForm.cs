@@ -163,7 +163,7 @@ namespace WellaVia.Console
 				{
 					this.DialogResult = DialogResult.OK;
 				}
-				else if ( this.messageFormButtons == MessageFormButtons.OKAndCancel)
+				else if ( this.messageFormButtons == MessageFormButtons.OKAndCancel || this.messageFormButtons == MessageFormButtons.Cancel)
 				{
 					this.DialogResult = DialogResult.Cancel;
 				}
@@ -183,6 +183,10 @@ namespace WellaVia.Console
 				else if ( this.messageFormButtons == MessageFormButtons.OKAndCancel )
 				{
 					this.DialogResult = DialogResult.OK;
+				}
+				else if ( this.messageFormButtons == MessageFormButtons.Cancel )
+				{
+					this.DialogResult = DialogResult.Cancel;
 				}
 				else
 				{
@@ -504,6 +508,21 @@ namespace WellaVia.Console
 				{
 					components.Dispose();
 				}
+				if ( backgroundWorker != null )
+				{
+					backgroundWorker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(backgroundWorker_RunWorkerCompleted);
+				}
+				if ( bitmapButtonWidgetOK != null )
+				{
+					bitmapButtonWidgetOK.Font.Dispose();
+				}
+				if ( bitmapButtonWidgetCancel != null )
+				{
+					bitmapButtonWidgetCancel.Font.Dispose();
+				}
+				boldFont.Dispose();
+				stringFormatTitle.Dispose();
+				stringFormatMessage.Dispose();
 			}
 
 			base.Dispose( disposing );

@@ -314,7 +314,6 @@ namespace WellaVia.Console
         public void DrawGraphic(System.Windows.Forms.Control control, System.Drawing.Graphics graphics, bool paintShadow)
         {
             this.Control = control;
-            paintShadow = true;
             if (this.djvuPageBitmap != null)
             {
                 GraphicsContainer container = graphics.BeginContainer();

@@ -69,7 +69,7 @@ namespace WellaVia.Console
 			else if (e.KeyChar == Convert.ToChar(Keys.Enter)) // Enter
 			{
 				e.Handled = true;
-				this.DialogResult = DialogResult.OK;
+				this.bitmapButtonWidgetOK_Click(this, EventArgs.Empty);
 			}
 
 			base.OnKeyPress(e);
@@ -94,6 +94,8 @@ namespace WellaVia.Console
 					e.Graphics.FillRectangle(gridBrush, e.Bounds);
 				}
 			}
+
+			if (e.Index == -1) return;
 
 			SourcesEntryReadingList item = this.listBoxSources.Items[e.Index] as SourcesEntryReadingList;
 			if (item == null) return;
@@ -287,6 +289,12 @@ namespace WellaVia.Console
 			if (disposing && (components != null))
 			{
 				components.Dispose();
+			}
+			if (disposing)
+			{
+				this.bitmapButtonWidgetOK.Font.Dispose();
+				this.bitmapButtonWidgetCancel.Font.Dispose();
+				this.leftTextStringFormat.Dispose();
 			}
 			base.Dispose(disposing);
 		}

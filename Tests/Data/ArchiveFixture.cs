@@ -152,7 +152,7 @@ namespace WellaVia.Tests.Data
 			}
 		}
 
-		private static void Execute(string databaseFile, string sql)
+		internal static void Execute(string databaseFile, string sql)
 		{
 			using (SqliteConnection connection = new SqliteConnection("Data Source=" + databaseFile))
 			{

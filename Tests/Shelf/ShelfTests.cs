@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using WellaVia.Console;
+using WellaVia.Tests.Data;
 using WellaVia.UI;
 using Xunit;
 
@@ -298,6 +300,64 @@ namespace WellaVia.Tests.Shelf
 					// What Windows sends an empty owner-drawn list that has the focus.
 					Call(listBox, "OnDrawItem", new DrawItemEventArgs(graphics, listBox.Font, new Rectangle(0, 0, 100, 20), -1, DrawItemState.Focus));
 				}
+
+				using (SelectReadingListForm selectReadingListForm = new SelectReadingListForm(new ReadingListDescriptor[0]))
+				{
+					ListBox listBox = Field<ListBox>(selectReadingListForm, "listBoxSources");
+					Call(listBox, "OnDrawItem", new DrawItemEventArgs(graphics, listBox.Font, new Rectangle(0, 0, 100, 20), -1, DrawItemState.Focus));
+				}
+			}
+		}
+
+		[Fact]
+		public void AnIssueWithoutACoverDateIsDrawnWithItsNumber()
+		{
+			ArchiveFixture.Execute(Path.Combine(RuntimeInformation.DatabasePath, "Elvivia.db"), "UPDATE Issues SET CoverDate = '' WHERE IssueID = 4");
+			try
+			{
+				using (Host host = new Host())
+				using (Bitmap bitmap = new Bitmap(200, 20))
+				using (Graphics graphics = Graphics.FromImage(bitmap))
+				{
+					ListBox listBox = Field<ListBox>(host.Shelf, "listBoxIssue");
+					int index = Array.IndexOf(Column(host.Shelf, "listBoxIssue", "IssueNumber").Split('|'), "201");
+
+					Call(listBox, "OnDrawItem", new DrawItemEventArgs(graphics, listBox.Font, new Rectangle(0, 0, 200, 20), index, DrawItemState.None));
+
+					int darkPixels = 0;
+					for (int x = 0; x < 200; x++)
+					{
+						for (int y = 0; y < 20; y++)
+						{
+							darkPixels += bitmap.GetPixel(x, y).R < 128 ? 1 : 0;
+						}
+					}
+					Assert.NotEqual(0, darkPixels);
+				}
+			}
+			finally
+			{
+				ArchiveFixture.Execute(Path.Combine(RuntimeInformation.DatabasePath, "Elvivia.db"), "UPDATE Issues SET CoverDate = '1955-01-01' WHERE IssueID = 4");
+			}
+		}
+
+		[Fact]
+		public void DialogKeysGiveOnlyAnAnswerThatTheirButtonsOffer()
+		{
+			using (MessageForm messageForm = new MessageForm("Search", "Searching...", MessageFormIcon.Info, MessageFormButtons.Cancel, null))
+			{
+				Call(messageForm, "OnKeyPress", new KeyPressEventArgs((char)Keys.Escape));
+				Assert.Equal(DialogResult.Cancel, messageForm.DialogResult);
+				messageForm.DialogResult = DialogResult.None;
+				Call(messageForm, "OnKeyPress", new KeyPressEventArgs((char)Keys.Enter));
+				Assert.Equal(DialogResult.Cancel, messageForm.DialogResult);
+			}
+
+			using (SelectReadingListForm selectReadingListForm = new SelectReadingListForm(new ReadingListDescriptor[] { new ReadingListDescriptor(1, "Jazz") }))
+			{
+				selectReadingListForm.Show();
+				Assert.Equal("Please select a reading list.", Answer(delegate { Call(selectReadingListForm, "OnKeyPress", new KeyPressEventArgs((char)Keys.Enter)); }, 100));
+				Assert.Equal(DialogResult.None, selectReadingListForm.DialogResult);
 			}
 		}
 

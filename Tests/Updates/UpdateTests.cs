@@ -134,6 +134,15 @@ namespace WellaVia.Tests.Updates
 			Assert.Empty(Directory.GetFileSystemEntries(RuntimeInformation.UpdatesFolder));
 		}
 
+		[Fact]
+		public void AnUpdateWithoutAnAddressIsAConnectionError()
+		{
+			XmlDocument updatesXmlDocument = new XmlDocument();
+			updatesXmlDocument.LoadXml("<updates><update file=\"WellaVia.UI.dll\"/></updates>");
+
+			Assert.Equal(DownloadUpdatesResult.ConnectionError, new DownloadUpdates(updatesXmlDocument).PerformDownload());
+		}
+
 		#endregion
 
 		#region Helpers

@@ -98,6 +98,28 @@ namespace WellaVia.Tests.Viewer
 			}
 		}
 
+		[Theory]
+		[InlineData("", null, PageType.CoverPage)]
+		[InlineData("C1-C2,1,2,3-4,5,C4", "C1-C2", PageType.Spread)]
+		public void AnIssueWithoutAPageMapOrOpeningOnASpreadOpensWithItsPagesLaidOut(string pageMap, string firstPageName, PageType firstPageType)
+		{
+			SetPageMap101(pageMap);
+			try
+			{
+				using (IssueManagerComponent issueManagerComponent = OpenIssue101())
+				{
+					Assert.True(issueManagerComponent.IssueIsOpen);
+					Assert.Equal(firstPageName, issueManagerComponent.PageNameForPageIndex(0));
+					Assert.Equal(firstPageType, issueManagerComponent.GetPageType(0));
+					Assert.Equal(PageType.LeftPage, issueManagerComponent.GetPageType(1));
+				}
+			}
+			finally
+			{
+				SetPageMap101(ArchiveFixture.ISSUE_101_PAGE_MAP);
+			}
+		}
+
 		private static void SetPageMap101(string pageMap)
 		{
 			using (SqliteConnection connection = new SqliteConnection(RuntimeInformation.ConnectionString))
