@@ -125,13 +125,7 @@ namespace WellaVia.Console
 
         public bool Open(string fileName, string username, string password)
         {
-            if (openFileName != null)
-            {
-                CloseDocument();
-                openFileName = null;
-                pageCount = 0;
-                pageSizeArray = null;
-            }
+            Close();
 
             if (!OpenDocument(fileName, username, password))
                 return false;
